@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Single shot or continuous fire.
+/// </summary>
+public enum ShootTypeS
+{
+    once,
+    continuously
+}
