@@ -219,7 +219,7 @@ public class ActionMove : MonoBehaviour
     private void DoSplineAction()
     {
         int num = 0;
-        if (m_actionStartInfo.m_humanType == HumanType.JiaoSe_0 || m_actionStartInfo.m_humanType == HumanType.LvBing_1 || m_actionStartInfo.m_humanType == HumanType.Swat_2 || m_actionStartInfo.m_humanType == HumanType.HongTouJin_3)
+        if (m_actionStartInfo.m_humanType == HumanType.NanZhu_0 || m_actionStartInfo.m_humanType == HumanType.LvBing_1 || m_actionStartInfo.m_humanType == HumanType.Swat_2 || m_actionStartInfo.m_humanType == HumanType.HongTouJin_3)
         {
             num = (int)m_splineArr[m_currentPointNum].GetComponent<ActionPathPointInfo>().m_actionType;
         }
@@ -249,7 +249,7 @@ public class ActionMove : MonoBehaviour
     private void DoPathAction()
     {
         int num = 0;
-        if (m_actionStartInfo.m_humanType == HumanType.JiaoSe_0 || m_actionStartInfo.m_humanType == HumanType.LvBing_1 || m_actionStartInfo.m_humanType == HumanType.Swat_2 || m_actionStartInfo.m_humanType == HumanType.HongTouJin_3)
+        if (m_actionStartInfo.m_humanType == HumanType.NanZhu_0 || m_actionStartInfo.m_humanType == HumanType.LvBing_1 || m_actionStartInfo.m_humanType == HumanType.Swat_2 || m_actionStartInfo.m_humanType == HumanType.HongTouJin_3)
         {
             num = (int)m_path[m_currentPointNum].GetComponent<ActionPathPointInfo>().m_actionType;
         }

@@ -1,11 +1,5 @@
 using UnityEngine;
 
-public enum Axis
-{
-    X,
-    Y,
-    Z
-}
 public class AutoRotate : MonoBehaviour
 {
     public float m_speed;

@@ -610,7 +610,7 @@ public class DoubleGunMove : MonoBehaviour
 		//动画
 		if (UnityEngine.Random.value <= 0.5f)
 		{
-			m_anim.SetInteger(m_hash.m_state, (int)DoubleGunActionType.Death0);
+			m_anim.SetInteger(m_hash.m_state, (int)DoubleGunActionType.Death2);
 		}
 		else
 		{

@@ -1761,7 +1761,7 @@ public class FightUIManager : MonoBehaviour
             return;
         }
         m_isPressShoot = true;
-        if (PlayerShoot.instance.GetCurrentGunShootType() == GunShootType.Discrete)
+        if (PlayerShoot.instance.GetCurrentGunShootType() == ShootTypeS.once)
         {
             // Discrete guns fire once per press. The flag is cleared only in StopShoot, so holding
             // or dragging fires no more shots.
@@ -1786,7 +1786,7 @@ public class FightUIManager : MonoBehaviour
         }
         // A drag counts only if it began with a press on the touch panel.
         if (!m_isPressShoot) return;
-        if (PlayerShoot.instance.GetCurrentGunShootType() == GunShootType.Discrete)
+        if (PlayerShoot.instance.GetCurrentGunShootType() == ShootTypeS.once)
         {
             if (m_isClickOnce) return;
             m_isClickOnce = true;
@@ -1804,7 +1804,7 @@ public class FightUIManager : MonoBehaviour
     public void StopShoot(PointerEventData ped)
     {
         m_isPressShoot = false;
-        if (PlayerShoot.instance.GetCurrentGunShootType() == GunShootType.Discrete)
+        if (PlayerShoot.instance.GetCurrentGunShootType() == ShootTypeS.once)
         {
             m_isClickOnce = false;
         }
