@@ -9,19 +9,9 @@ public class ActionManager : MonoBehaviour
 {
     public static ActionManager instance;
 
-    public Transform m_firstObjectInfo; // start point of the first actor, or none
-
     void Awake()
     {
         instance = this;
-    }
-
-    void Start()
-    {
-        if (m_firstObjectInfo != null)
-        {
-            StartCoroutine(GenerateNextObject(0, m_firstObjectInfo));
-        }
     }
 
     public IEnumerator GenerateNextObject(float time, Transform t)

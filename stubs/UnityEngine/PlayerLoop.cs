@@ -129,6 +129,9 @@ namespace UnityEngine
             Application.loadedLevelName = "";
             Time.Reset();
             Input.Reset();
+            Random.InitState(0);
+            AudioListener.volume = 1f;
+            UnityEngine.EventSystems.EventSystem.current = null;
             log.Clear();
         }
 

@@ -1,0 +1,343 @@
+// The game's scenes as the Unity player loads them, built from the game's own components. Engine
+// scenes are not written: blank placeholders stand for the art, sounds, prefabs and inspector
+// references that a scene would hold (Fill), and the fight is one placeholder stage.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Object = UnityEngine.Object;
+
+public static class Scenes
+{
+    public const int LevelCount = 48;   // build index of level n is n + 1
+    const int Missions = 3;             // missions of the placeholder stage
+    const int DefaultLength = 16;       // arrays not in the table: enough for gun ids (16) and digits (10)
+
+    // Inspector arrays: "Class.field" -> the length that the code indexes them with.
+    static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
+    {
+        // menu: 48 levels in 10 chapters, 16 guns in 4 types, 2 roles, 57 achievements
+        ["UIManager._chooseLevelObjs"] = 48, ["UIManager._levelTypes"] = 48, ["UIManager._levelsName"] = 48,
+        ["UIManager._chooseLevelChapterObjs"] = 10, ["UIManager._chapeterLocakImages"] = 10,
+        ["UIManager._levelDifficultyBtns"] = 20, ["UIManager._interfaceObjs"] = 12,
+        ["UIManager._bagInterfaceGunObjs"] = 16, ["UIManager._haveBuiedGunObjs"] = 16, ["UIManager._gunImages"] = 16,
+        ["UIManager._gunsName"] = 16, ["UIManager._gunModels"] = 16, ["UIManager._holdGunId"] = 16,
+        ["UIManager._holdGunId2"] = 16, ["UIManager._newGunCanBuyMark"] = 16,
+        ["UIManager._mainInterfaceEquipedGunInfomation"] = 4, ["UIManager._gunDetailTypeBtns"] = 4,
+        ["UIManager._bagGunTypeBtnsObjs"] = 4, ["UIManager._weaponGrovee2Images"] = 3, ["UIManager._giftsBtn"] = 6,
+        ["UIManager._manPlayer"] = 2, ["UIManager._roleHeadImages"] = 2, ["UIManager._roleLights"] = 2,
+        ["UIManager._roleEquipedIds"] = 2, ["UIManager._controlAudioBtns"] = 2, ["UIManager._starImages"] = 2,
+        ["UIManager._gunDetailTypeBtnMarkImage"] = 2, ["UIManager._loadingBackImages"] = 2, ["UIManager._trialGunPage"] = 2,
+        ["UIManager._jiguangEffectPosition"] = 2, ["UIManager._fatherOfJiguangEffect"] = 2,
+        ["UIManager._homePageButtonObjs"] = 4, ["UIManager._homePageLogoObjs"] = 5, ["UIManager._effectOfSuccess"] = 3,
+        ["UIManager._gotThingsPageObjs"] = 12, ["UIManager._guideCanvasImages"] = 8, ["UIManager._guideFingers"] = 20,
+        ["UIManager._rotatePlayerBtnObjs"] = 5, ["UIManager._newMarks"] = 4, ["UIManager._roleGiftGunModels"] = 4,
+        ["AchievementController._achievementObjs"] = 57, ["AchievementController._rewardImage"] = 8,
+        ["AchievementInfo._rewardImages"] = 8, ["AchievementInfo._rewardnum"] = 8, ["AchievementInfo._rewardBackground"] = 8,
+        ["AudioControl._uiAudios"] = 19,
+        ["LevelInfo._lightStarObjs"] = 3, ["LevelInfo._rewardThingsImage"] = 3, ["LevelInfo._rewardThingsNum"] = 3,
+        ["LevelInfo._levelDifficultyValueImages"] = 2, ["LevelInfo._weapongrovee2LockImages"] = 3, ["LevelInfo._bullets"] = 5,
+        ["RoleInfo._trainCardNumText"] = 3, ["RoleInfo._trainCard"] = 3, ["RoleInfo._skills"] = 2, ["RoleInfo._lockImages"] = 2,
+        ["EquipedState1GunInfo._gunTypeImages"] = 4, ["EquipedState1GunInfo._roleInfoObjs"] = 2,
+        ["GetThingInfo._goldOrDiamondNum"] = 5, ["GetThingInfo._expOrTrainCardNum"] = 5,
+        ["GetThingInfo._vipThingsText"] = 4, ["GetThingInfo._vipThingsImage"] = 4,
+        ["GetThingInfo._gunGiftThingsText"] = 3, ["GetThingInfo._gunGiftThingsImage"] = 3,
+        ["GetThingInfo._roleGiftThingsText"] = 3, ["GetThingInfo._roleGiftThingsImage"] = 3,
+        ["GetThingInfo._oneElementGiftThingsText"] = 3, ["GetThingInfo._oneElementGiftThingsImage"] = 3,
+        ["GetThingInfo._advaceProperties"] = 6, ["GetThingInfo._playerSkill2"] = 2,
+        ["GetThingInfo._achievementRewards"] = 8, ["GetThingInfo._achievementRewardNum"] = 8,
+        ["GunInfo._rankIntroduction"] = 6, ["GunInfo._usingCardNum"] = 3, ["GunInfo._currentExpCardNumber"] = 3,
+        ["LoadingScript._apostrophes"] = 3, ["LoadingBackScript._apostrophes"] = 3, ["LoadingBackScript._backImages"] = 2,
+        // fight: enemy prefabs by EnemyType, 3 gun slots, digit sprites 0-9
+        ["SceneManager.m_enemy"] = 9, ["SceneManager.m_hostage"] = 1,
+        ["SceneManager.m_audioBetweenTwoMission"] = 1, ["SceneManager.m_missionStartAudio"] = 1,
+        ["FightUIManager.m_gunButton"] = 3, ["FightUIManager.m_gun"] = 3, ["FightUIManager.m_gunBulletNum"] = 3,
+        ["FightUIManager.m_gunBulletNumSprite"] = 10, ["FightUIManager.m_rewardThings"] = 3,
+        ["FightUIManager.m_rewardThingsNumText"] = 3, ["FightUIManager.m_rewardThingsSprite"] = 8,
+        ["FightUIManager.m_roleHeadImages"] = 2, ["FightUIManager.m_BGM"] = 2, ["FightUIManager.m_strayBulletAudio"] = 2,
+        ["FightUIManager.m_coinNumImage"] = 5, ["FightUIManager.m_diamondPreImage"] = 5, ["FightUIManager.m_diamondAfterImage"] = 5,
+        ["FightUIManager.m_bulletPreNumImage"] = 3, ["FightUIManager.m_bulletAfterNumImage"] = 3,
+        ["FightNumManager.m_normalNumSprite"] = 10, ["FightNumManager.m_criticalHitNumSprite"] = 10,
+        ["FightNumManager.m_continuouslyHeadShotNumSprite"] = 10, ["FightHeadShotNum.m_continuouslyHeadShotSprite"] = 10,
+        ["PlayerShoot.m_shotSound"] = 6, ["PlayerShoot.m_gunData"] = 0,   // m_gunData: PlayerShoot.Awake sets it
+        ["EnemyHealth.m_deadAudio"] = 2, ["DoubleGunHealth.m_deadAudio"] = 2, ["EnemyShoot.m_shellPos"] = 1,
+        ["DoubleGunShoot.m_shellPos"] = 2, ["DoubleGunShoot.m_gunFire"] = 2, ["BossIronShoot.m_gunFire"] = 2,
+        ["BossIronMove.m_shotGunFire"] = 2,
+    };
+
+    // Prefab fields (GameObjects the code Instantiates whose copies must carry components or a tag from
+    // the start): "Class.field" -> the prefab of element i. Other GameObject fields are blank scene objects.
+    static readonly Dictionary<string, Func<int, GameObject>> Prefabs = new Dictionary<string, Func<int, GameObject>>
+    {
+        ["SceneManager.m_enemy"] = i => Prefab("Enemy" + (EnemyType)i, Enemies[i].tag, Enemies[i].parts),
+        ["SceneManager.m_hostage"] = i => Prefab("Hostage", "Hostage", typeof(Animator), typeof(Collider), typeof(HostageMove), typeof(HostageHealth)),
+        ["EnemyMove.m_bombPrefab"] = i => Prefab("Bomb", "EnemyBomb", typeof(Collider), typeof(Bomb)),
+        ["BossIronShoot.m_missile"] = i => Hit(Prefab("EnemyMissile", "EnemyMissile", typeof(Missile))),  // shot through its child
+        ["PlayerShoot.m_missile"] = i => Prefab("Missile", "Untagged", typeof(Missile)),
+    };
+
+    // Enemy prefabs by EnemyType: the tag the code checks and the components it gets from a copy
+    // (each also with an Animator and a Collider, so that a shot can hit it).
+    static readonly (string tag, Type[] parts)[] Enemies =
+    {
+        Enemy("Enemy", typeof(EnemyMove), typeof(EnemyHealth), typeof(EnemyShoot)),                       // lvBing_0
+        Enemy("EnemyBareHead", typeof(BareHeadedMove), typeof(BareHeadedHealth)),                         // guangTou_1
+        Enemy("EnemyBossEmitter", typeof(BossEmitterMove), typeof(BossEmitterHealth)),                    // BossEmitter_2
+        Enemy("EnemyDoubleGun", typeof(DoubleGunMove), typeof(DoubleGunHealth), typeof(DoubleGunShoot)),  // DoubleGun_3
+        Enemy("Enemy", typeof(EnemyMove), typeof(EnemyHealth), typeof(EnemyShoot)),                       // Swat_4
+        Enemy("EnemyRoit", typeof(EnemyShellMove), typeof(EnemyShellHealth), typeof(EnemyShellShoot)),    // RoitPolice_5
+        Enemy("Enemy", typeof(EnemyMove), typeof(EnemyHealth), typeof(EnemyShoot)),                       // HongTouJin_6
+        Enemy("EnemyRobot", typeof(RobotMove), typeof(RobotHealth)),                                      // Robot_7
+        Enemy("EnemyBossIron", typeof(BossIronMove), typeof(BossIronHealth), typeof(BossIronShoot)),      // BossIron_8
+    };
+
+    static (string, Type[]) Enemy(string tag, params Type[] scripts)
+    {
+        var parts = new List<Type> { typeof(Animator), typeof(Collider) };
+        parts.AddRange(scripts);
+        return (tag, parts.ToArray());
+    }
+
+    static readonly Dictionary<string, GameObject> prefabCache = new Dictionary<string, GameObject>();
+
+    // PlayerLoop.sceneLoader: build index 0 = menu, "LoadingScene", index n + 1 = fight of level n.
+    public static void Build(int index, string name)
+    {
+        if (name == "LoadingScene") Loading();
+        else if (name == null && index == 0) Menu();
+        else if (name == null && index >= 1 && index <= LevelCount) Fight();   // every level: the same stage
+        else Debug.LogError("Scene '" + (name ?? index.ToString()) + "' couldn't be loaded");
+    }
+
+    static void Menu()
+    {
+        Make("Main Camera", "MainCamera", typeof(Camera), typeof(AudioSource));
+        Make("EventSystem", null, typeof(EventSystem));
+        // These keep themselves across loads (DontDestroyOnLoad): made once, AldeniaManager before PlayerState.
+        if (!AldeniaManager.self) Make("AldeniaManager", null, typeof(AldeniaManager));
+        if (!Logment.self) Make("Logment", null, typeof(Logment));
+        if (!PlayerState.self) Make("PlayerState", null, typeof(PlayerState));
+        // Started before UIManager, whose Start reads them.
+        Make("GunDataManager", null, typeof(GunDataManager));
+        Make("RoleDataManager", null, typeof(RoleDataManager));
+        Make("LevelDataManager", null, typeof(LevelDataManager));
+        Make("AudioControl", null, typeof(AudioControl));
+        Make("InfomationShow", null, typeof(InfomationShow));
+        Make("AchievementController", null, typeof(AchievementController));
+        Make("TimeAboutScript", null, typeof(TimeAboutScript));
+        Make("SlideChapter", null, typeof(SlideChapter));
+        Make("RotatePlayer", null, typeof(RotatePlayer));
+        Make("LoadingScript", null, typeof(LoadingScript));
+        GameObject canvas = Make("Canvas", null, typeof(Canvas), typeof(AudioSource), typeof(UIManager));
+        UIManager ui = canvas.GetComponent<UIManager>();
+        ui._canvasObj = canvas;
+        // The pages that the code opens by number (ToEveryInterface(id)); the other numbers stay blank pages.
+        ui._interfaceObjs[0] = ui._gunShowPageObj;
+        ui._interfaceObjs[1] = ui._fightChooseLevelObj;
+        ui._interfaceObjs[3] = ui._rolePage;
+        ui._interfaceObjs[4] = ui._shopPageObj;
+        ui._interfaceObjs[7] = ui._diamondPage;
+        ui._interfaceObjs[8] = ui._BagPag;
+        ui._interfaceObjs[9] = ui._prepareStartGamePage1;
+        ui._interfaceObjs[11] = ui._prepareStartGamePage2;
+        // Payment.Awake saves PlayerState's data, so it comes after PlayerState has started; the SDK calls
+        // back to the object named "JavaInterface".
+        if (!Payment.self) AfterStarts(() => Make("JavaInterface", null, typeof(Payment)));
+    }
+
+    static void Loading()
+    {
+        Make("Main Camera", "MainCamera", typeof(Camera), typeof(AudioSource));
+        Make("Canvas", null, typeof(Canvas), typeof(LoadingBackScript));
+    }
+
+    static void Fight()
+    {
+        Stage();
+        Make("GameController", "GameController", typeof(AnimatorHashID));
+        Make("SceneManager", null, typeof(SceneManager));
+        // The player is the main camera: SceneManager and PlayerMove move it, enemies aim at it.
+        Make("Main Camera", "MainCamera", typeof(Camera), typeof(AudioSource), typeof(PlayerHealth), typeof(PlayerShoot), typeof(PlayerMove));
+        Make("ChangeMagazineManager", null, typeof(ChangeMagazineManager));
+        Make("FightNumManager", null, typeof(FightNumManager));
+        Make("DialogManager", null, typeof(DialogManager));
+        Make("EnemyIntroduce", null, typeof(Camera), typeof(EnemyIntroduce));
+        Make("DisplayShotManager", null, typeof(DisplayShotManager));
+        Make("ActionManager", null, typeof(ActionManager));
+        GameObject canvas = Make("FightCanvas", null, typeof(Canvas));
+        Make("Camera", null, typeof(Camera)).transform.SetParent(canvas.transform, false);
+        canvas.AddComponent<FightUIManager>();
+        Make("EventSystem", null, typeof(EventSystem));
+    }
+
+    // The placeholder stage: Scene/Mission1..3, each with PlayerPosition/p1, p2 and the spawn points
+    // Enemy1, Enemy2 (each with its path point p1). Plain objects, not placeholders: the code walks
+    // p1, p2, ... until one is missing.
+    static void Stage()
+    {
+        var scene = new GameObject("Scene");
+        for (int m = 1; m <= Missions; m++)
+        {
+            float z = 40f * (m - 1);
+            GameObject mission = Node("Mission" + m, scene, new Vector3(0f, 0f, z));
+            GameObject path = Node("PlayerPosition", mission, new Vector3(0f, 0f, z));
+            Point(Node("p1", path, new Vector3(0f, 1.5f, z)));
+            Point(Node("p2", path, new Vector3(0f, 1.5f, z + 5f)));
+            Transform next = null;
+            for (int e = 2; e >= 1; e--)
+            {
+                GameObject spawn = Node("Enemy" + e, mission, new Vector3(e == 1 ? -3f : 3f, 0f, z + 20f));
+                Point(Node("p1", spawn, spawn.transform.position));
+                var info = spawn.AddComponent<EnemyStartInfo>();
+                info.m_type = EnemyType.lvBing_0;
+                info.m_next = next;
+                info.m_timeToCreateNext = 1f;
+                next = spawn.transform;
+            }
+            var missionInfo = mission.AddComponent<MissionInfo>();
+            missionInfo.m_timeToSpawnEnemy = 1f;
+            missionInfo.m_firstEnemy = next;
+            missionInfo.m_enemyNum = 2;
+        }
+    }
+
+    static GameObject Node(string name, GameObject parent, Vector3 position)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        go.transform.position = position;
+        return go;
+    }
+
+    static void Point(GameObject go)
+    {
+        var p = go.AddComponent<PointInfo>();
+        p.m_waitTime = 2f;
+        p.m_timeToRotate = 1f;
+        p.m_timeMoveToNextPoint = 2f;
+    }
+
+    // A placeholder scene object carrying the given components, added in order (each filled, then awoken).
+    static GameObject Make(string name, string tag, params Type[] parts)
+    {
+        var go = new GameObject(name);
+        PlayerLoop.SetPlaceholder(go, true);
+        if (tag != null) go.tag = tag;
+        foreach (Type t in parts) go.AddComponent(t);
+        return go;
+    }
+
+    static GameObject Prefab(string name, string tag, params Type[] parts)
+    {
+        GameObject go = PlayerLoop.NewPrefab(name);
+        PlayerLoop.SetPlaceholder(go, true);
+        go.tag = tag;
+        foreach (Type t in parts) go.AddComponent(t);
+        return go;
+    }
+
+    // A prefab that a shot hits through a child (the code checks the hit collider's parent).
+    static GameObject Hit(GameObject prefab)
+    {
+        Child(prefab.transform, "Body").AddComponent<Collider>();
+        return prefab;
+    }
+
+    // Runs the action at its Start, i.e. after the Starts of the objects made before it.
+    static void AfterStarts(Action action)
+    {
+        new GameObject("AfterStarts").AddComponent<AfterStart>().action = action;
+    }
+
+    class AfterStart : MonoBehaviour
+    {
+        public Action action;
+        void Start() { action(); Destroy(gameObject); }
+    }
+
+    static int depth;
+
+    // PlayerLoop.fieldFiller: the inspector references of a scene component. Each public field (the
+    // game marks none [SerializeField]) of an engine-object type that is empty gets a blank placeholder;
+    // arrays of them get the table's length; other arrays and strings are empty rather than null, as
+    // Unity's serializer leaves them. List<> fields stay as the code makes them.
+    public static void Fill(Component c)
+    {
+        if (depth > 8) return;
+        depth++;
+        try
+        {
+            for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
+                    string key = t.Name + "." + f.Name;
+                    Type type = f.FieldType;
+                    if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
+                    {
+                        var array = (Array)f.GetValue(c);
+                        if (array == null)
+                        {
+                            array = Array.CreateInstance(type.GetElementType(), Lengths.TryGetValue(key, out int n) ? n : DefaultLength);
+                            f.SetValue(c, array);
+                        }
+                        for (int i = 0; i < array.Length; i++)
+                            if ((Object)array.GetValue(i) == null) array.SetValue(Blank(type.GetElementType(), f.Name + i, c, key, i), i);
+                    }
+                    else if (typeof(Object).IsAssignableFrom(type) && (Object)f.GetValue(c) == null)
+                        f.SetValue(c, Blank(type, f.Name, c, key, 0));
+                    else if (type.IsArray && f.GetValue(c) == null)   // Unity's serializer leaves no array or string null
+                        f.SetValue(c, Array.CreateInstance(type.GetElementType(), 0));
+                    else if (type == typeof(string) && f.GetValue(c) == null)
+                        f.SetValue(c, "");
+                }
+        }
+        finally { depth--; }
+    }
+
+    static Object Blank(Type type, string name, Component owner, string key, int index)
+    {
+        if (Prefabs.TryGetValue(key, out Func<int, GameObject> make))
+        {
+            string id = key + index;
+            if (!prefabCache.TryGetValue(id, out GameObject prefab) || !prefab) prefabCache[id] = prefab = make(index);
+            return prefab;
+        }
+        if (type == typeof(GameObject)) return Child(owner, name);
+        if (typeof(Component).IsAssignableFrom(type))
+        {
+            if (type.IsAbstract) return null;
+            Component existing = Singleton(type);
+            if (existing) return existing;
+            return Child(owner, name).AddComponent(type);
+        }
+        if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null) return null;
+        var blank = (Object)Activator.CreateInstance(type);   // AudioClip, Sprite, Material, ...
+        blank.name = name;
+        return blank;
+    }
+
+    // A placeholder child of the owner's object, named after the field.
+    static GameObject Child(Component owner, string name)
+    {
+        var go = new GameObject(name);
+        PlayerLoop.SetPlaceholder(go, true);
+        go.transform.SetParent(owner.transform, false);
+        return go;
+    }
+
+    // A field typed as one of the game's singletons (static self/instance) points at the one in the scene.
+    static Component Singleton(Type type)
+    {
+        const BindingFlags statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        FieldInfo f = type.GetField("self", statics) ?? type.GetField("instance", statics);
+        if (f == null || f.FieldType != type) return null;
+        var current = f.GetValue(null) as Component;
+        if (current) return current;
+        foreach (GameObject go in PlayerLoop.AllObjects())
+            foreach (Component c in go.GetComponents<Component>())
+                if (type.IsInstanceOfType(c)) return c;
+        return null;
+    }
+}

@@ -1,0 +1,38 @@
+using Xunit;
+
+public class StartTests : GameTest
+{
+    [Fact]
+    public void FirstStartWritesTheDefaultsAndTheNextStartReadsThemBack()
+    {
+        Assert.Equal("", Exceptions());
+        Assert.Equal(10, PlayerState.self._goldNum);
+        Assert.Equal(21, PlayerState.self._diamondNum);
+        Assert.Equal(1, PlayerState.self._gunIsBuy[0]);
+        Assert.True(System.IO.File.Exists(save + "/CurrentPlayerData.dat"));
+        Assert.True(UIManager.self._homepage.activeSelf);
+
+        PlayerState.self._goldNum = 99;
+        PlayerState.self.CurDataSave();
+        Program.Start(save);
+        Assert.Equal(99, PlayerState.self._goldNum);
+        Assert.Equal(21, PlayerState.self._diamondNum);
+    }
+
+    [Fact]
+    public void TheMenuLoadsEveryDataFileThroughItsManager()
+    {
+        Assert.Equal(16, GunDataManager.self.gundata.Length);
+        Assert.Equal(48, LevelDataManager.self.leveldata.Length);
+        Assert.Equal(2, RoleDataManager.self.roledata.Length);
+        Assert.Equal(57, RoleDataManager.self.achievementdata.Length);
+    }
+
+    [Fact]
+    public void AnUnknownObjectOrMethodIsRefused()
+    {
+        Assert.False(Program.Command("NoSuchObject Anything"));
+        Assert.False(Program.Command("Canvas NoSuchMethod"));
+        Assert.True(Program.Command("frames 2"));
+    }
+}
