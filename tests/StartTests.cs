@@ -1,3 +1,5 @@
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class StartTests : GameTest
@@ -11,6 +13,9 @@ public class StartTests : GameTest
         Assert.Equal(1, PlayerState.self._gunIsBuy[0]);
         Assert.True(System.IO.File.Exists(save + "/CurrentPlayerData.dat"));
         Assert.True(UIManager.self._homepage.activeSelf);
+        // The title intro (DelayCallImageMove) ran to its end: the white figures faded to black, the logo's gun shown.
+        Assert.Equal(Color.black, UIManager.self._homePageWhiteManImage.GetComponent<Image>().color);
+        Assert.True(UIManager.self._homePageLogoObjs[2].activeSelf && UIManager.self._homePageElectronicEffect.activeSelf);
 
         PlayerState.self._goldNum = 99;
         PlayerState.self.CurDataSave();
