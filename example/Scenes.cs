@@ -141,6 +141,8 @@ public static class Scenes
         ui._interfaceObjs[8] = ui._BagPag;
         ui._interfaceObjs[9] = ui._prepareStartGamePage1;
         ui._interfaceObjs[11] = ui._prepareStartGamePage2;
+        // The four offers (VIP, gun, role, one-element gift) are the pages that their Exit handlers close.
+        ui._fourGifts[0] = TimeAboutScript.self._vipPage; ui._fourGifts[1] = ui._gunGiftPage; ui._fourGifts[2] = ui._roleGiftPage; ui._fourGifts[3] = ui._oneElementGiftPage;
         // Payment.Awake saves PlayerState's data, so it comes after PlayerState has started; the SDK calls
         // back to the object named "JavaInterface".
         if (!Payment.self) AfterStarts(() => Make("JavaInterface", null, typeof(Payment)));
