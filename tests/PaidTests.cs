@@ -207,6 +207,25 @@ public class PaidTests : GameTest
     }
 
     [Fact]
+    public void PacksListAnswerTurnsOnTheGiftOfferAtTheNextStart()
+    {
+        try
+        {
+            P._guideId = 3;
+            P.CurDataSave();
+            Tap("AldeniaManager getPacksListBack {\"param\":{\"homePagebananer\":\"0\",\"backbananer\":\"1\",\"fightbananer\":\"1\"}}");
+            Assert.True(AldeniaManager.homePagebananer);
+            Assert.False(AldeniaManager.backbananer || AldeniaManager.fightbananer);
+            Program.Start(save);
+            Assert.Equal(1, P._isFirstShowGift);
+            Tap("Canvas DeletePageFun");
+            Assert.False(UI._oneElementGiftPage.activeSelf);
+            Assert.Equal("", Exceptions());
+        }
+        finally { AldeniaManager.homePagebananer = false; }
+    }
+
+    [Fact]
     public void HelpAndAboutPagesShowTheSdkTextsAndMoreGamesAsksTheSdk()
     {
         Assert.Contains("PaymentSDK GetHelp()", PlayerLoop.log);
