@@ -66,11 +66,27 @@ public static class Scenes
         ["BossIronMove.m_shotGunFire"] = 2,
     };
 
+    // Inspector numbers that a scene sets and the code needs above 0: "Class.field" -> value.
+    static readonly Dictionary<string, float> Numbers = new Dictionary<string, float>
+    {
+        ["PlayerMove.m_moveSpeed"] = 5f, ["EnemyMove.m_moveSpeed"] = 3f, ["EnemyHealth.m_timeHealthHide"] = 2f,
+        ["FightNumManager.m_normalNumNum"] = 10f, ["FightNumManager.m_criticalHitNumNum"] = 10f,
+        ["FightUIManager.m_coinNum"] = 10f, ["FightUIManager.m_addCoinNum"] = 10f,
+        ["PlayerShoot.m_timeReachMaxRecoil"] = 1f, ["EnemyMove.m_timeToFireInTheHole"] = 10f,
+        ["EnemyShoot.m_timeBetweenTwoBullets"] = 0.5f, ["RewardStar.m_coinNum"] = 3f,
+        ["Bomb.m_speed"] = 10f, ["Bomb.m_damage"] = 10f, ["Bomb.m_radius"] = 3f,
+        ["LovingHeartMove.m_scaleTime"] = 0.5f, ["LovingHeartMove.m_alpahTime"] = 0.5f,
+        ["FightNum.m_waitTime"] = 0.2f, ["FightNum.m_moveSpeed"] = 1f, ["FightNum.m_fadeSpeed"] = 1f,
+        ["FightNum.m_moveTime"] = 1f, ["FightNum.m_hideTime"] = 1f,
+        ["FightUIManager.m_headShotAllAddSpeed"] = 10f, ["FightUIManager.m_continuouslyHeadShotNumAllAddSpeed"] = 10f,
+        ["FightUIManager.m_leftHealthNumAddSpeed"] = 100f, ["FightUIManager.m_missionTimeAddSpeed"] = 30f,
+    };
+
     // Prefab fields (GameObjects the code Instantiates whose copies must carry components or a tag from
     // the start): "Class.field" -> the prefab of element i. Other GameObject fields are blank scene objects.
     static readonly Dictionary<string, Func<int, GameObject>> Prefabs = new Dictionary<string, Func<int, GameObject>>
     {
-        ["SceneManager.m_enemy"] = i => Prefab("Enemy" + (EnemyType)i, Enemies[i].tag, Enemies[i].parts),
+        ["SceneManager.m_enemy"] = i => Head(Prefab("Enemy" + (EnemyType)i, Enemies[i].tag, Enemies[i].parts)),
         ["SceneManager.m_hostage"] = i => Prefab("Hostage", "Hostage", typeof(Animator), typeof(Collider), typeof(HostageMove), typeof(HostageHealth)),
         ["EnemyMove.m_bombPrefab"] = i => Prefab("Bomb", "EnemyBomb", typeof(Collider), typeof(Bomb)),
         ["BossIronShoot.m_missile"] = i => Hit(Prefab("EnemyMissile", "EnemyMissile", typeof(Missile))),  // shot through its child
@@ -172,7 +188,7 @@ public static class Scenes
     }
 
     // The placeholder stage: Scene/Mission1..3, each with PlayerPosition/p1, p2 and the spawn points
-    // Enemy1, Enemy2 (each with its path point p1). Plain objects, not placeholders: the code walks
+    // Enemy1, Enemy2 (each with its path points p1, p2 and stroll point x1). Plain objects, not placeholders: the code walks
     // p1, p2, ... until one is missing.
     static void Stage()
     {
@@ -189,6 +205,8 @@ public static class Scenes
             {
                 GameObject spawn = Node("Enemy" + e, mission, new Vector3(e == 1 ? -3f : 3f, 0f, z + 20f));
                 Point(Node("p1", spawn, spawn.transform.position));
+                Point(Node("p2", spawn, spawn.transform.position + new Vector3(0f, 0f, -4f)));   // comes at the player
+                Point(Node("x1", spawn, spawn.transform.position + new Vector3(0f, 0f, -8f)));
                 var info = spawn.AddComponent<EnemyStartInfo>();
                 info.m_type = EnemyType.lvBing_0;
                 info.m_next = next;
@@ -199,7 +217,40 @@ public static class Scenes
             missionInfo.m_timeToSpawnEnemy = 1f;
             missionInfo.m_firstEnemy = next;
             missionInfo.m_enemyNum = 2;
+            if (m == 1) Pickups(mission, missionInfo, z);
         }
+    }
+
+    // Mission1's opening dialog (on reaching p2), its pickups and its hostage, off the lines of fire
+    // at the enemies: each pickup an object tagged as the code checks, its child "Body" what a shot
+    // hits (the oil tank is hit itself).
+    static void Pickups(GameObject mission, MissionInfo info, float z)
+    {
+        mission.transform.FindChild("PlayerPosition/p2").GetComponent<PointInfo>().m_dialogNum = 1;
+        Pickup(mission, "RewardStar", new Vector3(-6f, 2f, z + 15f), typeof(AutoRotate), typeof(RewardStar));
+        Pickup(mission, "Magazine", new Vector3(5f, 1.5f, z + 13f));
+        Pickup(mission, "WoodenBox", new Vector3(-8f, 2.5f, z + 22f)).AddComponent<WoodenBox>();
+        GameObject tank = Child(mission.transform, "OilTank");
+        tank.tag = "OilTank";
+        tank.transform.position = new Vector3(-4.5f, 0.5f, z + 13.5f);
+        tank.AddComponent<Collider>();
+        tank.AddComponent<OilTank>();
+        info.m_timeToSpawnHostage = 3f;
+        GameObject hostage = Node("Hostage", mission, new Vector3(6f, 0f, z + 18f));
+        Point(Node("p1", hostage, new Vector3(6f, 0f, z + 18f)));
+        Point(Node("p2", hostage, new Vector3(6f, 0f, z + 14f)));
+        Point(Node("x1", hostage, new Vector3(4f, 0f, z + 11f)));
+        Point(Node("x2", hostage, new Vector3(8f, 0f, z + 16f)));
+    }
+
+    static GameObject Pickup(GameObject mission, string tag, Vector3 position, params Type[] parts)
+    {
+        GameObject go = Node(tag, mission, position);
+        go.tag = tag;
+        GameObject body = Child(go.transform, "Body");
+        body.AddComponent<Collider>();
+        foreach (Type t in parts) body.AddComponent(t);
+        return go;
     }
 
     static GameObject Node(string name, GameObject parent, Vector3 position)
@@ -244,6 +295,16 @@ public static class Scenes
         return prefab;
     }
 
+    // An enemy prefab with a child "Head" (tagged Head) just above its body's collider: a shot there is a headshot.
+    static GameObject Head(GameObject prefab)
+    {
+        GameObject head = Child(prefab.transform, "Head");
+        head.tag = "Head";
+        head.transform.localPosition = new Vector3(0f, 1f, 0f);
+        head.AddComponent<Collider>();
+        return prefab;
+    }
+
     // Runs the action at its Start, i.e. after the Starts of the objects made before it.
     static void AfterStarts(Action action)
     {
@@ -274,6 +335,7 @@ public static class Scenes
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
                     string key = t.Name + "." + f.Name;
                     Type type = f.FieldType;
+                    if (Numbers.TryGetValue(key, out float number)) f.SetValue(c, System.Convert.ChangeType(number, type));
                     if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
                     {
                         var array = (Array)f.GetValue(c);

@@ -226,7 +226,7 @@ public class PlayerShoot : MonoBehaviour
                 m_gunArrAllBulletNum[j] += m_gunData[j].m_magazineSize;
             }
         }
-
+        GunPrioritySort();
     }
 
 
@@ -1758,7 +1758,7 @@ public class PlayerShoot : MonoBehaviour
             // is not mid-reload gets selected.
             for (int i = 0; i < m_gunPriorityLevel.Length; i++) {
                 if (m_isInChangeMagazine[m_gunPriorityLevel[i]] == false) {
-                    FightUIManager.instance.SelectGun(m_gunPriorityLevel[i]);
+                    FightUIManager.instance.SelectGun(Array.IndexOf(FightUIManager.instance.GunOrder, m_gunPriorityLevel[i]));
                     break;
                 }
             }
