@@ -73,11 +73,11 @@ public static class Scenes
         ["FightNumManager.m_normalNumNum"] = 10f, ["FightNumManager.m_criticalHitNumNum"] = 10f,
         ["FightUIManager.m_coinNum"] = 10f, ["FightUIManager.m_addCoinNum"] = 10f,
         ["PlayerShoot.m_timeReachMaxRecoil"] = 1f, ["EnemyMove.m_timeToFireInTheHole"] = 10f,
-        ["EnemyShoot.m_timeBetweenTwoBullets"] = 0.5f, ["RewardStar.m_coinNum"] = 3f,
+        ["RewardStar.m_coinNum"] = 3f,
         ["Bomb.m_speed"] = 10f, ["Bomb.m_damage"] = 10f, ["Bomb.m_radius"] = 3f,
         ["LovingHeartMove.m_scaleTime"] = 0.5f, ["LovingHeartMove.m_alpahTime"] = 0.5f,
         ["FightNum.m_waitTime"] = 0.2f, ["FightNum.m_moveSpeed"] = 1f, ["FightNum.m_fadeSpeed"] = 1f,
-        ["FightNum.m_moveTime"] = 1f, ["FightNum.m_hideTime"] = 1f,
+        ["FightNum.m_moveTime"] = 1f, ["FightNum.m_hideTime"] = 1f, ["FightHeadShotNum.m_timeToScale"] = 0.3f,
         ["FightUIManager.m_headShotAllAddSpeed"] = 10f, ["FightUIManager.m_continuouslyHeadShotNumAllAddSpeed"] = 10f,
         ["FightUIManager.m_leftHealthNumAddSpeed"] = 100f, ["FightUIManager.m_missionTimeAddSpeed"] = 30f,
     };
@@ -188,8 +188,8 @@ public static class Scenes
     }
 
     // The placeholder stage: Scene/Mission1..3, each with PlayerPosition/p1, p2 and the spawn points
-    // Enemy1, Enemy2 (each with its path points p1, p2 and stroll point x1). Plain objects, not placeholders: the code walks
-    // p1, p2, ... until one is missing.
+    // Enemy1, Enemy2 (each with its path points p1, p2 and stroll point x1). Plain objects, not
+    // placeholders: the code walks p1, p2, ... until one is missing.
     static void Stage()
     {
         var scene = new GameObject("Scene");
