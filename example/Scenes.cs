@@ -148,14 +148,18 @@ public static class Scenes
         GameObject canvas = Make("Canvas", null, typeof(Canvas), typeof(AudioSource), typeof(UIManager));
         UIManager ui = canvas.GetComponent<UIManager>();
         ui._canvasObj = canvas;
-        // The pages that the code opens by number (ToEveryInterface(id)); the other numbers stay blank pages.
+        // The pages by number (ToEveryInterface(id)): the code fixes 1, 3, 4, 7, 8, 9 and 11; the others are the host's.
         ui._interfaceObjs[0] = ui._gunShowPageObj;
         ui._interfaceObjs[1] = ui._fightChooseLevelObj;
+        ui._interfaceObjs[2] = ui._taskObj;
         ui._interfaceObjs[3] = ui._rolePage;
         ui._interfaceObjs[4] = ui._shopPageObj;
+        ui._interfaceObjs[5] = ui._gunDetailPageObj;
+        ui._interfaceObjs[6] = ui._gunInfomationUpgradePageObj;
         ui._interfaceObjs[7] = ui._diamondPage;
         ui._interfaceObjs[8] = ui._BagPag;
         ui._interfaceObjs[9] = ui._prepareStartGamePage1;
+        ui._interfaceObjs[10] = ui._UpgradePageObj;
         ui._interfaceObjs[11] = ui._prepareStartGamePage2;
         // The four offers (VIP, gun, role, one-element gift) are the pages that their Exit handlers close.
         ui._fourGifts[0] = TimeAboutScript.self._vipPage; ui._fourGifts[1] = ui._gunGiftPage; ui._fourGifts[2] = ui._roleGiftPage; ui._fourGifts[3] = ui._oneElementGiftPage;
