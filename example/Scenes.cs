@@ -66,6 +66,13 @@ public static class Scenes
         ["BossIronMove.m_shotGunFire"] = 2,
     };
 
+    // Inspector numbers that a scene or prefab sets: "Class.field" -> value, for fields still at their default.
+    static readonly Dictionary<string, object> Numbers = new Dictionary<string, object>
+    {
+        ["Missile.m_missileSpeed"] = 20f, ["Missile.m_radius"] = 3f,
+        ["GunDataS.m_shootType"] = ShootTypeS.continuously, ["GunDataS.m_timeBetweenTwoBullets"] = 0.1f,   // the unlimited-fire gun
+    };
+
     // Prefab fields (GameObjects the code Instantiates whose copies must carry components or a tag from
     // the start): "Class.field" -> the prefab of element i. Other GameObject fields are blank scene objects.
     static readonly Dictionary<string, Func<int, GameObject>> Prefabs = new Dictionary<string, Func<int, GameObject>>
@@ -167,7 +174,10 @@ public static class Scenes
         Make("ActionManager", null, typeof(ActionManager));
         GameObject canvas = Make("FightCanvas", null, typeof(Canvas));
         Make("Camera", null, typeof(Camera)).transform.SetParent(canvas.transform, false);
-        canvas.AddComponent<FightUIManager>();
+        var ui = canvas.AddComponent<FightUIManager>();
+        // Panels that the scene holds hidden until the code opens them.
+        foreach (GameObject panel in new[] { ui._buyGoldPage, ui.m_vipPanel, ui.m_revivePanel, ui.m_skillPanelBuy, ui.m_manSkillBuy, ui.m_femaleSkillBuy, ui.m_buyFlashBombSkill, ui.m_trialGunSellPanel })
+            panel.SetActive(false);
         Make("EventSystem", null, typeof(EventSystem));
     }
 
@@ -291,6 +301,8 @@ public static class Scenes
                         f.SetValue(c, Array.CreateInstance(type.GetElementType(), 0));
                     else if (type == typeof(string) && f.GetValue(c) == null)
                         f.SetValue(c, "");
+                    else if (Numbers.TryGetValue(key, out object number) && Equals(f.GetValue(c), Activator.CreateInstance(type)))
+                        f.SetValue(c, number);
                 }
         }
         finally { depth--; }

@@ -1,0 +1,138 @@
+using System;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+// Jobs 29-32: combat skills and skill packs, ammo and gold in a fight, the trial gun, revive.
+public class FightSkillTests : GameTest
+{
+    readonly ITestOutputHelper o;
+    public FightSkillTests(ITestOutputHelper o) { this.o = o; }
+
+    static FightUIManager Ui { get { return FightUIManager.instance; } }
+
+    // From a save past the guide, with the role equipped, the menu starts the level; enemies of
+    // the first mission have spawned.
+    static void EnterFight(int level, int role)
+    {
+        PlayerState.self._guideId = 4;
+        PlayerState.self._roleEquiped[role] = 1;
+        PlayerState.self._roleEquiped[1 - role] = 0;
+        Tap("Canvas ToPrepartStartGamePage1 " + level);
+        Tap("Canvas StartingGame");
+        Tap("frames 90");
+        Assert.Equal(level + 1, Application.loadedLevel);
+    }
+
+    // "x,y" on the screen where the object is seen.
+    static string At(GameObject go)
+    {
+        Vector3 p = GameObject.Find("Main Camera").GetComponent<Camera>().WorldToScreenPoint(go.transform.position);
+        return p.x + "," + p.y;
+    }
+
+    static int SavedAfterReload(Func<int> value)
+    {
+        PlayerState.self.CurDataGet();
+        return value();
+    }
+
+    void Dump(int n = 30)
+    {
+        var log = PlayerLoop.log;
+        o.WriteLine(string.Join("\n", log.GetRange(Math.Max(0, log.Count - n), Math.Min(n, log.Count))));
+    }
+
+    [Fact]
+    public void ManSkillsTakeEffectAndAPackIsGrantedOnlyWhenPaid()
+    {
+        PlayerState.self._isSkillOpen[0] = 1;
+        EnterFight(3, 0);
+        GameObject[] enemies = SceneManager.instance.EnemyList.ToArray();
+        Assert.Equal(2, enemies.Length);
+
+        Tap("FightCanvas OnClickFlashBomb");
+        Assert.Equal("0", Ui.m_flashBombNumText.text);
+        Assert.All(enemies, e => Assert.True(e.GetComponent<EnemyHealth>().m_electricParticle.activeSelf));
+
+        Tap("FightCanvas OnClickUnlimitedFire");
+        Assert.Equal("0", Ui.m_unlimitedFireNumText.text);
+        Assert.True(Ui.m_unlimitedFireImage.activeSelf);
+        Assert.Equal(ShootTypeS.continuously, PlayerShoot.instance.GetCurrentGunShootType());
+        Assert.True(Ui.m_gatlinBulletParent.activeSelf);
+        Tap("FightCanvas SelectGun 0");   // no other gun while it lasts
+        Assert.Equal(ShootTypeS.continuously, PlayerShoot.instance.GetCurrentGunShootType());
+        Tap("frames 150");
+        Assert.False(Ui.m_unlimitedFireImage.activeSelf);
+        Assert.Equal(ShootTypeS.once, PlayerShoot.instance.GetCurrentGunShootType());
+
+        // No use left: the pack offer opens and pauses; unpaid it grants nothing.
+        Tap("FightCanvas OnClickUnlimitedFire");
+        Assert.True(Ui.m_manSkillBuy.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Tap("FightCanvas OnClickBuyManSkill");
+        Assert.Equal("0", Ui.m_unlimitedFireNumText.text);
+        Assert.Equal(0, SavedAfterReload(() => PlayerState.self._manSkill1NUm));
+
+        PaymentSDK.paidAnswersForTests = 1;
+        Tap("FightCanvas OnClickBuyManSkill");
+        Assert.Equal("3", Ui.m_unlimitedFireNumText.text);
+        Assert.False(Ui.m_manSkillBuy.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(3, SavedAfterReload(() => PlayerState.self._manSkill1NUm));
+        Assert.Equal(3, PlayerState.self._manSkill2Num);
+        Assert.Equal("", Exceptions());
+    }
+
+    [Fact]
+    public void MissilesHitEveryEnemyCureHealsAndSpentCountsAreSaved()
+    {
+        PlayerState.self._isSkillOpen[1] = 1;
+        PlayerState.self._womanSkill1Num = 2;
+        EnterFight(3, 1);
+        GameObject[] enemies = SceneManager.instance.EnemyList.ToArray();
+        Assert.Equal(2, enemies.Length);
+
+        Tap("FightCanvas OnClickMissileHitEnemy");
+        Tap("frames 30");
+        Assert.All(enemies, e => Assert.True(e.GetComponent<EnemyHealth>().IsDead));
+        Assert.Equal("2", Ui.m_missileNumText.text);   // the free use goes first
+
+        PlayerHealth.instance.TakeDamage(100);
+        Tap("FightCanvas OnClickCureHealth");
+        Assert.Equal(1f, PlayerHealth.instance.GetHealthPercent());
+        Assert.Equal("0", Ui.m_cureNumText.text);
+
+        // After the cool-down an owned missile is spent; the fight's end saves the counts left.
+        Tap("frames 1050");
+        Tap("FightCanvas OnClickMissileHitEnemy");
+        Assert.Equal("1", Ui.m_missileNumText.text);
+        PlayerHealth.instance.TakeDamage(10000);
+        Tap("frames 300");
+        Assert.True(Ui.m_losePanel.activeSelf);
+        Assert.Equal(1, SavedAfterReload(() => PlayerState.self._womanSkill1Num));
+    }
+
+    [Fact]
+    public void TheFlashBombStaysLockedUntilItsUnlockIsPaid()
+    {
+        EnterFight(3, 0);
+        Assert.True(Ui.m_flashBombLock.activeSelf);
+        Tap("FightCanvas OnClickFlashBomb");
+        Assert.True(Ui.m_buyFlashBombSkill.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Tap("FightCanvas UnlockFlashBombSkill");
+        Assert.True(Ui.m_flashBombLock.activeSelf);
+        Assert.Equal(0, SavedAfterReload(() => PlayerState.self._isSkillOpen[0]));
+
+        PaymentSDK.paidAnswersForTests = 1;
+        Tap("FightCanvas UnlockFlashBombSkill");
+        Assert.False(Ui.m_flashBombLock.activeSelf);
+        Assert.False(Ui.m_buyFlashBombSkill.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(1, SavedAfterReload(() => PlayerState.self._isSkillOpen[0]));
+        Tap("FightCanvas OnClickFlashBomb");
+        Assert.Equal("0", Ui.m_flashBombNumText.text);
+        Assert.Equal("", Exceptions());
+    }
+}
