@@ -1086,6 +1086,7 @@ public class FightUIManager : MonoBehaviour
             // A successful gold purchase adds 4000 coins and snaps the display to the new total
             // instead of rolling it.
             m_coinAllNum += 4000;
+            m_tempCoinAllNum += 4000;
             m_currentCoinNum = m_coinAllNum;
             ChargeLog log = new ChargeLog();
             log.uiPos = 2;

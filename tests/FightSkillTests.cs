@@ -135,4 +135,61 @@ public class FightSkillTests : GameTest
         Assert.Equal("0", Ui.m_flashBombNumText.text);
         Assert.Equal("", Exceptions());
     }
+
+    // Fires the selected gun until its magazine is empty.
+    static void EmptyTheMagazine()
+    {
+        Tap("FightCanvas Shoot 640,360");
+        Tap("frames 100");
+        Tap("FightCanvas StopShoot 640,360");
+    }
+
+    [Fact]
+    public void OutOfAmmoCoinsBuyAMagazineAndGoldIsBoughtOnlyWhenPaid()
+    {
+        PlayerState.self._gunIsBuy[1] = 1;
+        PlayerState.self._weaponGrovee2[1].gunId = 1;   // a rifle: its reserve is one magazine
+        EnterFight(3, 0);
+        EmptyTheMagazine();
+        Tap("frames 60");
+        EmptyTheMagazine();   // magazine and reserve empty
+        Assert.Equal(0f, Ui.m_halfCircle.fillAmount);
+        Assert.Equal(10, Ui.CoinAllNum);
+
+        // Too few coins (10 for 50): with the SDK's fight banner the VIP offer opens, else the gold page.
+        try
+        {
+            Tap("AldeniaManager getPacksListBack {\"param\":{\"homePagebananer\":\"1\",\"backbananer\":\"1\",\"fightbananer\":\"0\"}}");
+            Tap("FightCanvas Shoot 640,360");
+            Assert.True(Ui.m_vipPanel.activeSelf);
+            Tap("FightCanvas OnClickBuyVIP");
+            Assert.Equal(0, SavedAfterReload(() => PlayerState.self._isBuyVIP));
+            Tap("FightCanvas OnClickCloseVIPPanel");
+        }
+        finally { AldeniaManager.fightbananer = false; }
+        Tap("FightCanvas Shoot 640,360");
+        Assert.True(Ui._buyGoldPage.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Tap("FightCanvas OnClickBuyGold");
+        Assert.Equal(10, Ui.CoinAllNum);
+        Assert.Equal(10, SavedAfterReload(() => PlayerState.self._goldNum));
+
+        PaymentSDK.paidAnswersForTests = 1;
+        Tap("FightCanvas OnClickBuyGold");
+        Assert.False(Ui._buyGoldPage.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(4010, Ui.CoinAllNum);
+        Assert.Equal(4010, SavedAfterReload(() => PlayerState.self._goldNum));
+
+        Tap("FightCanvas Shoot 640,360");   // 50 coins buy a magazine
+        Assert.Equal(3960, Ui.CoinAllNum);
+        Tap("frames 60");
+        Assert.Equal(1f, Ui.m_halfCircle.fillAmount);
+
+        // A lost fight gives back the coins of its start, and keeps the gold that was paid for.
+        PlayerHealth.instance.TakeDamage(10000);
+        Tap("frames 300");
+        Assert.True(Ui.m_losePanel.activeSelf);
+        Assert.Equal(4010, SavedAfterReload(() => PlayerState.self._goldNum));
+    }
 }
