@@ -69,7 +69,7 @@ public static class Scenes
     // Inspector numbers that a scene or prefab sets: "Class.field" -> value, for fields still at their default.
     static readonly Dictionary<string, object> Numbers = new Dictionary<string, object>
     {
-        ["Missile.m_missileSpeed"] = 20f, ["Missile.m_radius"] = 3f,
+        ["Missile.m_missileSpeed"] = 20f, ["Missile.m_radius"] = 3f, ["PlayerShoot.m_timeReachMaxRecoil"] = 1f,
         ["GunDataS.m_shootType"] = ShootTypeS.continuously, ["GunDataS.m_timeBetweenTwoBullets"] = 0.1f,   // the unlimited-fire gun
     };
 
@@ -205,6 +205,7 @@ public static class Scenes
                 info.m_timeToCreateNext = 1f;
                 next = spawn.transform;
             }
+            if (m == 1) TrialGunPickup(mission, new Vector3(7f, 1.5f, z + 10f));
             var missionInfo = mission.AddComponent<MissionInfo>();
             missionInfo.m_timeToSpawnEnemy = 1f;
             missionInfo.m_firstEnemy = next;
@@ -226,6 +227,18 @@ public static class Scenes
         p.m_waitTime = 2f;
         p.m_timeToRotate = 1f;
         p.m_timeMoveToNextPoint = 2f;
+    }
+
+    // A trial gun to pick up (gun 6, off the lines of fire at the enemies): the object tagged "Gun"
+    // holds its id, its child is what a shot hits.
+    static void TrialGunPickup(GameObject mission, Vector3 position)
+    {
+        GameObject gun = Node("TrialGun", mission, position);
+        gun.tag = "Gun";
+        gun.AddComponent<IDScript>().id = 6;
+        GameObject body = Child(gun.transform, "Body");
+        foreach (Type t in new[] { typeof(Collider), typeof(UpDownFly), typeof(AutoRotate) }) body.AddComponent(t);
+        body.AddComponent<TrialGun>().m_gunID = 6;
     }
 
     // A placeholder scene object carrying the given components, added in order (each filled, then awoken).

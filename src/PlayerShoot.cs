@@ -1786,16 +1786,17 @@ public class PlayerShoot : MonoBehaviour
                 ApplyTrialGunPurchase();
                 PlayerState.self.SetDiamondAdds(120);
                 FightUIManager.instance.OnClickCloseTrialGun();
+                ChargeLog g = new ChargeLog();
+                g.uiPos = 11;
+                PlayerState.self.ChargeControl2(19, g);
             });
-            ChargeLog g = new ChargeLog();
-            g.uiPos = 11;
-            PlayerState.self.ChargeControl2(19, g);
         } else if (m_trialGunData.m_gunID == 10) {
             Payment.self.SetBuy(18, () => {
                 ApplyTrialGunPurchase();
                 PlayerState.self.SetGoldAdds(2888);
                 FightUIManager.instance.OnClickCloseTrialGun();
                 FightUIManager.instance.CoinAllNum += 2888;
+                FightUIManager.instance.m_tempCoinAllNum += 2888;
                 ChargeLog g = new ChargeLog();
                 g.uiPos = 10;
                 PlayerState.self.ChargeControl2(18, g);

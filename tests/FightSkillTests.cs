@@ -159,7 +159,7 @@ public class FightSkillTests : GameTest
         // Too few coins (10 for 50): with the SDK's fight banner the VIP offer opens, else the gold page.
         try
         {
-            Tap("AldeniaManager getPacksListBack {\"param\":{\"homePagebananer\":\"1\",\"backbananer\":\"1\",\"fightbananer\":\"0\"}}");
+            Tap(FightBanner);
             Tap("FightCanvas Shoot 640,360");
             Assert.True(Ui.m_vipPanel.activeSelf);
             Tap("FightCanvas OnClickBuyVIP");
@@ -191,5 +191,70 @@ public class FightSkillTests : GameTest
         Tap("frames 300");
         Assert.True(Ui.m_losePanel.activeSelf);
         Assert.Equal(4010, SavedAfterReload(() => PlayerState.self._goldNum));
+    }
+
+    // The loaded rounds as the screen shows them: digit sprites named after their digit.
+    static string Loaded()
+    {
+        string shown = "";
+        foreach (UnityEngine.UI.Image digit in Ui.m_bulletPreNumImage)
+            if (digit.gameObject.activeSelf) shown += digit.sprite.name[digit.sprite.name.Length - 1];
+        return shown;
+    }
+
+    const string FightBanner = "AldeniaManager getPacksListBack {\"param\":{\"homePagebananer\":\"1\",\"backbananer\":\"1\",\"fightbananer\":\"0\"}}";
+
+    [Fact]
+    public void LevelOneLendsGunTenWhichIsBoughtOnlyWhenPaid()
+    {
+        try
+        {
+            Tap(FightBanner);
+            EnterFight(1, 0);
+            Assert.True(PlayerShoot.instance.IsTrialGun);
+            Assert.Equal(10, PlayerShoot.instance.TrialGunData.m_gunID);
+            Assert.Equal("12", Loaded());
+            Tap("FightCanvas Shoot 640,360");
+            Tap("FightCanvas StopShoot 640,360");
+            Assert.Equal("11", Loaded());
+
+            Tap("frames 120");   // the trial's 6 s are over: the offer to buy the gun
+            Assert.False(PlayerShoot.instance.IsTrialGun);
+            Assert.True(Ui.m_trialGunSellPanel.activeSelf);
+            Assert.True(Ui.m_shotGunTrialPanel.activeSelf);
+            Tap("FightCanvas OnClickBuyTrialGun");
+            Assert.Equal(0, SavedAfterReload(() => PlayerState.self._gunIsBuy[10]));
+
+            PaymentSDK.paidAnswersForTests = 1;
+            Tap("FightCanvas OnClickBuyTrialGun");
+            Assert.False(Ui.m_trialGunSellPanel.activeSelf);
+            Assert.Contains(PlayerShoot.instance.m_gunData, g => g.m_gunID == 10);
+            Assert.Equal(1, SavedAfterReload(() => PlayerState.self._gunIsBuy[10]));
+            Assert.Equal(2898, PlayerState.self._goldNum);
+
+            PlayerHealth.instance.TakeDamage(10000);   // a lost fight keeps what was paid for
+            Tap("frames 300");
+            Assert.Equal(2898, SavedAfterReload(() => PlayerState.self._goldNum));
+        }
+        finally { AldeniaManager.fightbananer = false; }
+    }
+
+    [Fact]
+    public void ShootingTheTrialGunPickupLendsItsGun()
+    {
+        EnterFight(3, 0);
+        GameObject pickup = GameObject.Find("Scene/Mission1/TrialGun/Body");
+        Tap("FightCanvas Shoot " + At(pickup));
+        Tap("FightCanvas StopShoot " + At(pickup));
+        Tap("frames 45");
+        Assert.True(PlayerShoot.instance.IsTrialGun);
+        Assert.Equal(6, PlayerShoot.instance.TrialGunData.m_gunID);
+        Assert.True(Ui.m_tuMo.activeSelf);
+
+        int charges = PlayerLoop.log.FindAll(l => l.Contains("setChargeId")).Count;
+        Tap("FightCanvas OnClickBuyTrialGun");
+        Assert.Equal(0, SavedAfterReload(() => PlayerState.self._gunIsBuy[6]));
+        Assert.Equal(charges, PlayerLoop.log.FindAll(l => l.Contains("setChargeId")).Count);
+        Assert.Equal("", Exceptions());
     }
 }
