@@ -257,4 +257,34 @@ public class FightSkillTests : GameTest
         Assert.Equal(charges, PlayerLoop.log.FindAll(l => l.Contains("setChargeId")).Count);
         Assert.Equal("", Exceptions());
     }
+
+    [Fact]
+    public void ARevivePaidForRevivesElseTheCountdownLosesTheFight()
+    {
+        EnterFight(3, 0);
+        GameObject[] enemies = SceneManager.instance.EnemyList.ToArray();
+        PlayerHealth.instance.TakeDamage(10000);
+        Assert.True(Ui.m_revivePanel.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+
+        PaymentSDK.paidAnswersForTests = 1;
+        Tap("FightCanvas OnClickReviveImmediately");
+        Assert.False(PlayerHealth.instance.IsDead);
+        Assert.Equal(1f, PlayerHealth.instance.GetHealthPercent());
+        Assert.False(Ui.m_revivePanel.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        Tap("frames 30");
+        Assert.All(enemies, e => Assert.True(e.GetComponent<EnemyHealth>().IsDead));
+
+        PlayerHealth.instance.TakeDamage(10000);
+        Tap("frames 90");   // 3 s of the 9 s countdown, counted in real time
+        Tap("FightCanvas OnClickReviveImmediately");   // unpaid: the countdown goes on
+        Assert.True(PlayerHealth.instance.IsDead);
+        Assert.True(Ui.m_revivePanel.activeSelf);
+        Tap("frames 200");
+        Assert.False(Ui.m_revivePanel.activeSelf);
+        Assert.True(Ui.m_losePanel.activeSelf);
+        Assert.Equal(0, PlayerState.self._isVectory);
+        Assert.Equal("", Exceptions());
+    }
 }
