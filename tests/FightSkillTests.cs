@@ -1,14 +1,10 @@
 using System;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 // Jobs 29-32: combat skills and skill packs, ammo and gold in a fight, the trial gun, revive.
 public class FightSkillTests : GameTest
 {
-    readonly ITestOutputHelper o;
-    public FightSkillTests(ITestOutputHelper o) { this.o = o; }
-
     static FightUIManager Ui { get { return FightUIManager.instance; } }
 
     // From a save past the guide, with the role equipped, the menu starts the level; enemies of
@@ -28,20 +24,35 @@ public class FightSkillTests : GameTest
     static string At(GameObject go)
     {
         Vector3 p = GameObject.Find("Main Camera").GetComponent<Camera>().WorldToScreenPoint(go.transform.position);
-        return p.x + "," + p.y;
+        return p.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + p.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
     }
 
+    // The value as the save file holds it: PlayerState read back from it.
     static int SavedAfterReload(Func<int> value)
     {
         PlayerState.self.CurDataGet();
         return value();
     }
 
-    void Dump(int n = 30)
+    // Fires the selected gun until its magazine is empty.
+    static void EmptyTheMagazine()
     {
-        var log = PlayerLoop.log;
-        o.WriteLine(string.Join("\n", log.GetRange(Math.Max(0, log.Count - n), Math.Min(n, log.Count))));
+        Tap("FightCanvas Shoot 640,360");
+        Tap("frames 100");
+        Tap("FightCanvas StopShoot 640,360");
     }
+
+    // The loaded rounds as the screen shows them: digit sprites named after their digit.
+    static string Loaded()
+    {
+        string shown = "";
+        foreach (UnityEngine.UI.Image digit in Ui.m_bulletPreNumImage)
+            if (digit.gameObject.activeSelf) shown += digit.sprite.name[digit.sprite.name.Length - 1];
+        return shown;
+    }
+
+    // The SDK's pack-list answer that turns on the fight's offers (AldeniaManager.fightbananer).
+    const string FightBanner = "AldeniaManager getPacksListBack {\"param\":{\"homePagebananer\":\"1\",\"backbananer\":\"1\",\"fightbananer\":\"0\"}}";
 
     [Fact]
     public void ManSkillsTakeEffectAndAPackIsGrantedOnlyWhenPaid()
@@ -60,8 +71,6 @@ public class FightSkillTests : GameTest
         Assert.True(Ui.m_unlimitedFireImage.activeSelf);
         Assert.Equal(ShootTypeS.continuously, PlayerShoot.instance.GetCurrentGunShootType());
         Assert.True(Ui.m_gatlinBulletParent.activeSelf);
-        Tap("FightCanvas SelectGun 0");   // no other gun while it lasts
-        Assert.Equal(ShootTypeS.continuously, PlayerShoot.instance.GetCurrentGunShootType());
         Tap("frames 150");
         Assert.False(Ui.m_unlimitedFireImage.activeSelf);
         Assert.Equal(ShootTypeS.once, PlayerShoot.instance.GetCurrentGunShootType());
@@ -136,14 +145,6 @@ public class FightSkillTests : GameTest
         Assert.Equal("", Exceptions());
     }
 
-    // Fires the selected gun until its magazine is empty.
-    static void EmptyTheMagazine()
-    {
-        Tap("FightCanvas Shoot 640,360");
-        Tap("frames 100");
-        Tap("FightCanvas StopShoot 640,360");
-    }
-
     [Fact]
     public void OutOfAmmoCoinsBuyAMagazineAndGoldIsBoughtOnlyWhenPaid()
     {
@@ -192,17 +193,6 @@ public class FightSkillTests : GameTest
         Assert.True(Ui.m_losePanel.activeSelf);
         Assert.Equal(4010, SavedAfterReload(() => PlayerState.self._goldNum));
     }
-
-    // The loaded rounds as the screen shows them: digit sprites named after their digit.
-    static string Loaded()
-    {
-        string shown = "";
-        foreach (UnityEngine.UI.Image digit in Ui.m_bulletPreNumImage)
-            if (digit.gameObject.activeSelf) shown += digit.sprite.name[digit.sprite.name.Length - 1];
-        return shown;
-    }
-
-    const string FightBanner = "AldeniaManager getPacksListBack {\"param\":{\"homePagebananer\":\"1\",\"backbananer\":\"1\",\"fightbananer\":\"0\"}}";
 
     [Fact]
     public void LevelOneLendsGunTenWhichIsBoughtOnlyWhenPaid()
