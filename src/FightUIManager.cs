@@ -1499,7 +1499,8 @@ public class FightUIManager : MonoBehaviour
         int chargeNum = 0;
         if (!state)
         {
-            // On a loss, coins go back to the total read at Start and no experience is given.
+            // On a loss, coins go back to the total read at Start (plus gold paid for in the fight)
+            // and no experience is given.
             m_coinAllNum = m_tempCoinAllNum;
             m_addExpNum = 0;
         }
