@@ -67,7 +67,7 @@ public static class Scenes
     };
 
     // Inspector numbers that a scene sets and the code needs above 0: "Class.field" -> value.
-    static readonly Dictionary<string, float> Numbers = new Dictionary<string, float>
+    static readonly Dictionary<string, object> Numbers = new Dictionary<string, object>
     {
         ["PlayerMove.m_moveSpeed"] = 5f, ["EnemyMove.m_moveSpeed"] = 3f, ["EnemyHealth.m_timeHealthHide"] = 2f,
         ["FightNumManager.m_normalNumNum"] = 10f, ["FightNumManager.m_criticalHitNumNum"] = 10f,
@@ -80,6 +80,8 @@ public static class Scenes
         ["FightNum.m_moveTime"] = 1f, ["FightNum.m_hideTime"] = 1f, ["FightHeadShotNum.m_timeToScale"] = 0.3f,
         ["FightUIManager.m_headShotAllAddSpeed"] = 10f, ["FightUIManager.m_continuouslyHeadShotNumAllAddSpeed"] = 10f,
         ["FightUIManager.m_leftHealthNumAddSpeed"] = 100f, ["FightUIManager.m_missionTimeAddSpeed"] = 30f,
+        ["Missile.m_missileSpeed"] = 20f, ["Missile.m_radius"] = 3f,
+        ["GunDataS.m_shootType"] = ShootTypeS.continuously, ["GunDataS.m_timeBetweenTwoBullets"] = 0.1f,   // the unlimited-fire gun
     };
 
     // Prefab fields (GameObjects the code Instantiates whose copies must carry components or a tag from
@@ -189,7 +191,10 @@ public static class Scenes
         Make("ActionManager", null, typeof(ActionManager));
         GameObject canvas = Make("FightCanvas", null, typeof(Canvas));
         Make("Camera", null, typeof(Camera)).transform.SetParent(canvas.transform, false);
-        canvas.AddComponent<FightUIManager>();
+        var ui = canvas.AddComponent<FightUIManager>();
+        // Panels that the scene holds hidden until the code opens them.
+        foreach (GameObject panel in new[] { ui._buyGoldPage, ui.m_vipPanel, ui.m_revivePanel, ui.m_skillPanelBuy, ui.m_manSkillBuy, ui.m_femaleSkillBuy, ui.m_buyFlashBombSkill, ui.m_trialGunSellPanel })
+            panel.SetActive(false);
         Make("EventSystem", null, typeof(EventSystem));
     }
 
@@ -219,6 +224,7 @@ public static class Scenes
                 info.m_timeToCreateNext = 1f;
                 next = spawn.transform;
             }
+            if (m == 1) TrialGunPickup(mission, new Vector3(7f, 1.5f, z + 10f));
             var missionInfo = mission.AddComponent<MissionInfo>();
             missionInfo.m_timeToSpawnEnemy = 1f;
             missionInfo.m_firstEnemy = next;
@@ -273,6 +279,18 @@ public static class Scenes
         p.m_waitTime = 2f;
         p.m_timeToRotate = 1f;
         p.m_timeMoveToNextPoint = 2f;
+    }
+
+    // A trial gun to pick up (gun 6, off the lines of fire at the enemies): the object tagged "Gun"
+    // holds its id, its child is what a shot hits.
+    static void TrialGunPickup(GameObject mission, Vector3 position)
+    {
+        GameObject gun = Node("TrialGun", mission, position);
+        gun.tag = "Gun";
+        gun.AddComponent<IDScript>().id = 6;
+        GameObject body = Child(gun.transform, "Body");
+        foreach (Type t in new[] { typeof(Collider), typeof(UpDownFly), typeof(AutoRotate) }) body.AddComponent(t);
+        body.AddComponent<TrialGun>().m_gunID = 6;
     }
 
     // A placeholder scene object carrying the given components, added in order (each filled, then awoken).
@@ -341,7 +359,7 @@ public static class Scenes
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
                     string key = t.Name + "." + f.Name;
                     Type type = f.FieldType;
-                    if (Numbers.TryGetValue(key, out float number)) f.SetValue(c, System.Convert.ChangeType(number, type));
+                    if (Numbers.TryGetValue(key, out object number)) f.SetValue(c, number.GetType() == type ? number : System.Convert.ChangeType(number, type));
                     if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
                     {
                         var array = (Array)f.GetValue(c);

@@ -1086,6 +1086,7 @@ public class FightUIManager : MonoBehaviour
             // A successful gold purchase adds 4000 coins and snaps the display to the new total
             // instead of rolling it.
             m_coinAllNum += 4000;
+            m_tempCoinAllNum += 4000;
             m_currentCoinNum = m_coinAllNum;
             ChargeLog log = new ChargeLog();
             log.uiPos = 2;
@@ -1498,7 +1499,8 @@ public class FightUIManager : MonoBehaviour
         int chargeNum = 0;
         if (!state)
         {
-            // On a loss, coins go back to the total read at Start and no experience is given.
+            // On a loss, coins go back to the total read at Start (plus gold paid for in the fight)
+            // and no experience is given.
             m_coinAllNum = m_tempCoinAllNum;
             m_addExpNum = 0;
         }
