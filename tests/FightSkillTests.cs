@@ -34,6 +34,13 @@ public class FightSkillTests : GameTest
         return value();
     }
 
+    // Mission1's opening dialog (at the player's second point) has run and ended: touch fire is on again.
+    static void AfterTheDialog()
+    {
+        for (int i = 0; i < 600 && (Ui.m_dialogText.text == "" || Ui.m_dialogPanel.activeSelf); i++) Tap("frames 1");
+        Assert.True(Ui.m_touchPanel.activeSelf);
+    }
+
     // Fires the selected gun until its magazine is empty.
     static void EmptyTheMagazine()
     {
@@ -151,6 +158,7 @@ public class FightSkillTests : GameTest
         PlayerState.self._gunIsBuy[1] = 1;
         PlayerState.self._weaponGrovee2[1].gunId = 1;   // a rifle: its reserve is one magazine
         EnterFight(3, 0);
+        AfterTheDialog();
         EmptyTheMagazine();
         Tap("frames 60");
         EmptyTheMagazine();   // magazine and reserve empty
