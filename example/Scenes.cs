@@ -238,7 +238,7 @@ public static class Scenes
     // hits (the oil tank is hit itself).
     static void Pickups(GameObject mission, MissionInfo info, float z)
     {
-        mission.transform.FindChild("PlayerPosition/p2").GetComponent<PointInfo>().m_dialogNum = 1;
+        mission.transform.FindChild("PlayerPosition/p2").GetComponent<PointInfo>().m_dialogNum = PlayerState.self._curLevelId + 1;   // the level's own group, D(level + 1)
         Pickup(mission, "RewardStar", new Vector3(-6f, 2f, z + 15f), typeof(AutoRotate), typeof(RewardStar));
         Pickup(mission, "Magazine", new Vector3(5f, 1.5f, z + 13f));
         Pickup(mission, "WoodenBox", new Vector3(-8f, 2.5f, z + 22f)).AddComponent<WoodenBox>();
