@@ -8,13 +8,12 @@ namespace DG.Tweening
     public static class ShortcutExtensions
     {
         // Moves transform.position.x to endValue.
-        public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOMoveX(this Transform target, float endValue, float duration)
         {
             float start = 0f;
             return new Tweener(target, duration, () => start = target.position.x, p =>
             {
                 float x = start + (endValue - start) * p;
-                if (snapping) x = (float)Math.Round(x);
                 Vector3 pos = target.position;
                 pos.x = x;
                 target.position = pos;
@@ -23,7 +22,7 @@ namespace DG.Tweening
 
         // Shakes localPosition around where it was, fading out, and ends back there. The shake
         // directions follow a fixed pattern (randomness is not used), so runs repeat exactly.
-        public static Tweener DOShakePosition(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90, bool snapping = false)
+        public static Tweener DOShakePosition(this Transform target, float duration, Vector3 strength, int vibrato, float randomness, bool snapping)
         {
             Vector3 start = Vector3.zero;
             int shakes = Math.Max(2, (int)(vibrato * duration));

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum LoopType { Restart, Yoyo }
 
     public abstract class Tween
     {
@@ -15,7 +15,7 @@ namespace DG.Tweening
         internal LoopType loopType;
         internal bool eased = true;            // DOTween's default ease, OutQuad; shakes run linear
         internal Action begin;                 // reads the start value on the first step
-        internal Action<float> apply;          // sets the value for progress p (0 = start, 1 = end; more for Incremental)
+        internal Action<float> apply;          // sets the value for progress p (0 = start, 1 = end)
         float elapsed;
         bool started;
 
@@ -31,7 +31,6 @@ namespace DG.Tweening
             bool back = loopType == LoopType.Yoyo && cycle % 2 == 1;
             if (back) local = 1f - local;
             float p = eased ? local * (2f - local) : local;
-            if (loopType == LoopType.Incremental) p += cycle;
             apply(p);
             return done;
         }

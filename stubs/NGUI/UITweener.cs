@@ -12,8 +12,6 @@ public abstract class UITweener : MonoBehaviour
     public bool ignoreTimeScale = true;   // true: RealTime.deltaTime, so it runs while timeScale is 0
     float factor;
 
-    public float tweenFactor { get { return factor; } }
-
     // Back to the start value, without playing.
     public void ResetToBeginning()
     {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Once = 1, Loop = 2, Default = 0, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Once = 1, Loop = 2 }
 
     public class Animator : Behaviour
     {
@@ -24,17 +24,10 @@ namespace UnityEngine
         }
 
         void Set(int id, object value) { (parameters ??= new Dictionary<int, object>())[id] = value; }
-        T Get<T>(int id) { object v; return parameters != null && parameters.TryGetValue(id, out v) && v is T t ? t : default(T); }
 
         public void SetInteger(int id, int value) { Set(id, value); }
-        public int GetInteger(int id) => Get<int>(id);
-        public int GetInteger(string name) => Get<int>(StringToHash(name));
-        public void SetBool(string name, bool value) { Set(StringToHash(name), value); }
-        public bool GetBool(string name) => Get<bool>(StringToHash(name));
-        public void SetFloat(string name, float value) { Set(StringToHash(name), value); }
-        public float GetFloat(string name) => Get<float>(StringToHash(name));
 
-        // A trigger reads as a bool that stays set (no state machine consumes it here).
+        // A trigger stays set (no state machine consumes it here).
         public void SetTrigger(string name) { Set(StringToHash(name), true); }
     }
 
@@ -42,11 +35,7 @@ namespace UnityEngine
     {
         public WrapMode wrapMode;
 
-        // True after Play (a clip never ends on its own here).
-        public bool isPlaying { get; private set; }
-
-        public bool Play() { isPlaying = true; return true; }
-        public bool Play(string animation) { isPlaying = true; return true; }
+        public bool Play() { return true; }
     }
 
     public class ParticleSystem : Component
@@ -54,10 +43,7 @@ namespace UnityEngine
         public bool loop = true;
         public float startDelay;
 
-        public bool isPlaying { get; private set; }
-
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
         public void Simulate(float t, bool withChildren, bool restart) { }
     }
 }

@@ -3,29 +3,23 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
+        Android = 11,
     }
 
     public static class Application
     {
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }   // the platform this game ships for
         public static string persistentDataPath { get { return PlayerLoop.persistentDataPath; } }
-        public static bool isPlaying { get { return true; } }
         public static int loadedLevel { get; internal set; }
-        public static string loadedLevelName { get; internal set; } = "";
 
         // The load happens at the end of the frame (PlayerLoop.Frame step 5).
-        public static void LoadLevel(int index) { PlayerLoop.QueueLoad(index, null, null); }
         public static void LoadLevel(string name) { PlayerLoop.QueueLoad(-1, name, null); }
         public static AsyncOperation LoadLevelAsync(int index) { return PlayerLoop.QueueLoad(index, null, new AsyncOperation()); }
-        public static AsyncOperation LoadLevelAsync(string name) { return PlayerLoop.QueueLoad(-1, name, new AsyncOperation()); }
-
-        public static void Quit() { PlayerLoop.Log("Application.Quit()"); }
     }
 
     // progress rises 0.3 a frame up to 0.9; the scene loads at the end of a frame where it is 0.9 and allowSceneActivation
     // is true, then progress is 1 and isDone true.
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal int steps;
         public float progress { get; internal set; }

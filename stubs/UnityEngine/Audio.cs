@@ -5,10 +5,7 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float volume = 1f;
-        public bool loop;
-        public bool mute;
 
         // True after Play until Stop (a clip never ends on its own here).
         public bool isPlaying { get; private set; }

@@ -48,8 +48,5 @@ namespace UnityEngine
             Vector3 dir = transform.rotation * local;
             return new Ray(transform.position + dir * nearClipPlane, dir);
         }
-
-        public Ray ScreenPointToRay(Vector3 position) =>
-            ViewportPointToRay(new Vector3(position.x / Screen.width, position.y / Screen.height, 0f));
     }
 }

@@ -4,7 +4,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { PlayerLoop.Log(Text(message)); }
-        public static void LogWarning(object message) { PlayerLoop.Log("Warning: " + Text(message)); }
         public static void LogError(object message) { PlayerLoop.Log("Error: " + Text(message)); }
         public static void Break() { PlayerLoop.Log("Debug.Break()"); }   // pauses the Editor only; a player goes on
 

@@ -14,7 +14,6 @@ namespace UnityEngine
         internal bool dontDestroy;
         readonly Transform trans;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -77,11 +76,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>() where T : Component
-        {
-            T[] all = GetComponentsInChildren<T>(false);
-            return all.Length > 0 ? all[0] : null;
-        }
         public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
         {
@@ -98,10 +92,6 @@ namespace UnityEngine
 
         // Shortcut properties of Unity 4.
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
-        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
 
         // Active scene objects only; "a/b/c" walks down from an object named a ("/a/b" from a root).
         public static GameObject Find(string name)
@@ -137,7 +127,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public void SendMessage(string methodName) { Send(methodName, false, null); }
         public void SendMessage(string methodName, object value) { Send(methodName, true, value); }
 
         // Calls the method (any access) on every MonoBehaviour of this object; a one-argument method gets the value.

@@ -5,12 +5,11 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0, Return = 13, Escape = 27, Space = 32,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Mouse0 = 323, Mouse1, Mouse2,
+        Escape = 27,
+        Mouse0 = 323,
     }
 
-    // The host holds a button or key with SetMouseButton/SetKey(true) and lets go with (false); the press
+    // The host holds a button or key with SetKey(true) and lets go with (false); the press
     // (GetMouseButtonDown/GetKeyDown) and the release (...Up) are seen during the next frame only.
     public static class Input
     {
@@ -21,10 +20,8 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return up.Contains(KeyCode.Mouse0 + button); }
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 
-        public static void SetMouseButton(int button, bool pressed) { SetKey(KeyCode.Mouse0 + button, pressed); }
         public static void SetKey(KeyCode key, bool pressed)
         {
             if (pressed && held.Add(key)) down.Add(key);

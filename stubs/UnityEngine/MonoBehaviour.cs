@@ -65,33 +65,20 @@ namespace UnityEngine
             foreach (Coroutine c in PlayerLoop.coroutines)
                 if (ReferenceEquals(c.owner, this) && c.methodName == methodName) c.done = true;
         }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in PlayerLoop.coroutines)
-                if (ReferenceEquals(c.owner, this) && ReferenceEquals(c.routine, routine)) c.done = true;
-        }
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in PlayerLoop.coroutines)
-                if (ReferenceEquals(c.owner, this)) c.done = true;
-        }
     }
 
-    public class YieldInstruction { }
-
-    // Waits this many seconds of scaled time (Time.time), so never ends while Time.timeScale is 0.
-    public sealed class WaitForSeconds : YieldInstruction
+    // Waits this many seconds of scaled time, so never ends while Time.timeScale is 0.
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator routine;
         internal readonly string methodName;
         internal bool done;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -101,7 +88,7 @@ namespace UnityEngine
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
-            this.owner = owner; this.routine = routine; this.methodName = methodName;
+            this.owner = owner; this.methodName = methodName;
             stack.Push(routine);
         }
 

@@ -15,8 +15,6 @@ namespace UnityEngine
 
         public virtual string name { get { return objName; } set { objName = value; } }
 
-        public int GetInstanceID() { return id; }
-
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         // Like Unity: a destroyed object compares equal to null (but still equal to itself).
@@ -47,7 +45,6 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.dontDestroy = true;
         }
 
-        public static Object Instantiate(Object original) { return Clone(original, false, default(Vector3), default(Quaternion)); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, true, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, false, default(Vector3), default(Quaternion)); }
 

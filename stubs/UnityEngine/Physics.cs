@@ -10,7 +10,7 @@ namespace UnityEngine
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; }
 
         public Vector3 origin;
-        public Vector3 direction { get => dir; set => dir = value.normalized; }
+        public Vector3 direction { get => dir; }
 
         public Vector3 GetPoint(float distance) => origin + dir * distance;
     }
@@ -20,7 +20,6 @@ namespace UnityEngine
         public Collider collider;
         public Vector3 point;
         public float distance;
-        public Transform transform => collider != null ? collider.transform : null;
     }
 
     public static class Physics
@@ -90,11 +89,9 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public bool useGravity = true;
         public Vector3 velocity;
 
         public void AddForce(float x, float y, float z) { }
-        public void AddForce(Vector3 force) { }
         public void AddRelativeForce(float x, float y, float z) { }
         public void AddRelativeTorque(float x, float y, float z) { }
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { }

@@ -106,7 +106,6 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && go.transform.parent == null && !go.isPrefab && !go.dontDestroy) DestroyNow(go);
             Application.loadedLevel = index;
-            Application.loadedLevelName = name ?? "";
             sceneLoader?.Invoke(index, name);
         }
 
@@ -126,7 +125,6 @@ namespace UnityEngine
             loadPending = false;
             loadOp = null;
             Application.loadedLevel = 0;
-            Application.loadedLevelName = "";
             Time.Reset();
             Input.Reset();
             Random.InitState(0);
@@ -142,7 +140,6 @@ namespace UnityEngine
         }
 
         public static void SetPlaceholder(GameObject go, bool on) { go.placeholder = on; }
-        public static bool IsPlaceholder(GameObject go) { return go.placeholder; }
 
         // Scene objects, roots in creation order, each followed by its children (depth first), inactive ones too.
         public static IEnumerable<GameObject> AllObjects()

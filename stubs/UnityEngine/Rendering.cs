@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled = true;
         public int sortingOrder;
 
         // One Material, made on first use, so a template and its Instantiate clones don't share one.
@@ -12,13 +11,11 @@ namespace UnityEngine
         public Material[] materials
         {
             get => mats ??= new[] { new Material() };
-            set => mats = value;
         }
 
         public Material material
         {
             get => materials[0];
-            set => materials[0] = value;
         }
     }
 
@@ -42,8 +39,6 @@ namespace UnityEngine
 
     public static class Gizmos
     {
-        public static Color color = Color.white;
-
         public static void DrawWireSphere(Vector3 center, float radius) { }
     }
 

@@ -8,7 +8,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; internal set; }
-        public byte[] bytes { get; internal set; }
     }
 
     public static class Resources
@@ -23,7 +22,7 @@ namespace UnityEngine
             foreach (string file in files)
             {
                 byte[] bytes = File.ReadAllBytes(file);
-                return new TextAsset { name = Path.GetFileName(path), bytes = bytes, text = new UTF8Encoding(false).GetString(bytes).TrimStart('\uFEFF') };
+                return new TextAsset { name = Path.GetFileName(path), text = new UTF8Encoding(false).GetString(bytes).TrimStart('\uFEFF') };
             }
             return new Object { name = Path.GetFileName(path) };
         }

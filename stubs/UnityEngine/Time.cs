@@ -4,14 +4,12 @@ namespace UnityEngine
     public static class Time
     {
         internal const float Step = 1f / 30f;
-        internal static double scaledTime;   // Time.time, kept in double so waits don't drift
+        internal static double scaledTime;   // scaled time, kept in double so waits don't drift
         static float scale = 1f;
 
         public static float timeScale { get { return scale; } set { scale = value; } }
         public static float deltaTime { get { return Step * scale; } }
         public static float unscaledDeltaTime { get { return Step; } }
-        public static float fixedDeltaTime { get; set; } = Step;
-        public static float time { get { return (float)scaledTime; } }
         public static int frameCount { get; private set; }
         public static float realtimeSinceStartup { get { return (float)(frameCount / 30.0); } }
 
@@ -26,7 +24,6 @@ namespace UnityEngine
             frameCount = 0;
             scaledTime = 0;
             scale = 1f;
-            fixedDeltaTime = Step;
         }
     }
 }

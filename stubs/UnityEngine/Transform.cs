@@ -42,15 +42,12 @@ namespace UnityEngine
             Vector3 local = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
             return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
         }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
         static Vector3 Mul(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
         public void Translate(Vector3 translation) { position = position + rotation * translation; }
-        public void Rotate(Vector3 eulers) { Rotate(eulers.x, eulers.y, eulers.z); }
         public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
-        public void LookAt(Transform target) { LookAt(target.position); }
         public void LookAt(Vector3 worldPosition)
         {
             Vector3 d = worldPosition - position;
@@ -88,7 +85,6 @@ namespace UnityEngine
             list.Remove(this);
             list.Insert(System.Math.Max(0, System.Math.Min(index, list.Count)), this);
         }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         // Path "a/b/c" below this transform, inactive children too. On a placeholder, missing children are created.
         public Transform Find(string name)
@@ -119,10 +115,5 @@ namespace UnityEngine
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
         public Rect rect { get { return new Rect(-sizeDelta.x / 2f, -sizeDelta.y / 2f, sizeDelta.x, sizeDelta.y); } }
-        public Vector2 anchoredPosition
-        {
-            get { return new Vector2(localPosition.x, localPosition.y); }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
     }
 }

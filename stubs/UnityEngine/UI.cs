@@ -1,22 +1,17 @@
 // Stand-in for Unity's UI components (UnityEngine.UI; Unity can't run here): Text, Image, Button, Scrollbar, GridLayoutGroup hold the values set on them; nothing is drawn or laid out.
-using UnityEngine.EventSystems;
-
 namespace UnityEngine.UI
 {
-    public abstract class Graphic : UIBehaviour
+    public abstract class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
     }
 
-    public abstract class MaskableGraphic : Graphic { }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
 
@@ -30,22 +25,15 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Selectable : UIBehaviour
-    {
-        public bool interactable = true;
-    }
+    public class Button : MonoBehaviour { }
 
-    public class Button : Selectable { }
-
-    public class Scrollbar : Selectable
+    public class Scrollbar : MonoBehaviour
     {
         public float value;
-        public float size = 0.2f;
     }
 
-    public class GridLayoutGroup : UIBehaviour
+    public class GridLayoutGroup : MonoBehaviour
     {
         public Vector2 cellSize = new Vector2(100f, 100f);
-        public Vector2 spacing = Vector2.zero;
     }
 }

@@ -5,26 +5,17 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    // Only linear and easeOutExpo (iTween's default, used when no "easetype" is given) are eased as
-    // in iTween; every other name runs linear.
-    public enum EaseType
-    {
-        easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic,
-        easeInQuart, easeOutQuart, easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint,
-        easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo,
-        easeInCirc, easeOutCirc, easeInOutCirc, linear, spring, easeInBounce, easeOutBounce,
-        easeInOutBounce, easeInBack, easeOutBack, easeInOutBack, easeInElastic, easeOutElastic,
-        easeInOutElastic, punch
-    }
+    // easeOutExpo is iTween's default, used when no "easetype" is given.
+    public enum EaseType { easeOutExpo, linear }
 
-    float? x, y, z;            // world position components to reach; missing ones stay
+    float? x, y;               // world position components to reach; missing ones stay
     float time = 1f;
     EaseType easeType = EaseType.easeOutExpo;
     float runningTime;
     bool started;
     Vector3 start, end;
 
-    // Reads "x", "y", "z", "time" (seconds, default 1) and "easetype" (an EaseType), the keys the
+    // Reads "x", "y", "time" (seconds, default 1) and "easetype" (an EaseType), the keys the
     // game passes. A new MoveTo replaces a running one on the same object, as iTween's conflict check does.
     public static void MoveTo(GameObject target, Hashtable args)
     {
@@ -36,7 +27,6 @@ public class iTween : MonoBehaviour
         iTween tween = target.AddComponent<iTween>();
         if (args.Contains("x")) tween.x = Convert.ToSingle(args["x"]);
         if (args.Contains("y")) tween.y = Convert.ToSingle(args["y"]);
-        if (args.Contains("z")) tween.z = Convert.ToSingle(args["z"]);
         if (args.Contains("time")) tween.time = Convert.ToSingle(args["time"]);
         if (args.Contains("easetype")) tween.easeType = (EaseType)args["easetype"];
     }
@@ -47,7 +37,7 @@ public class iTween : MonoBehaviour
         {
             started = true;
             start = transform.position;
-            end = new Vector3(x ?? start.x, y ?? start.y, z ?? start.z);
+            end = new Vector3(x ?? start.x, y ?? start.y, start.z);
         }
         runningTime += Time.deltaTime;
         if (time <= 0f || runningTime >= time)
