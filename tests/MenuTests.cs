@@ -160,6 +160,7 @@ public class MenuTests : GameTest
         Tap("Canvas ToUpgradeInterface");
         Tap("Canvas UpgradeOneGun");
         Tap("Canvas SelectUpgradeDone");
+        Assert.True(P._gunCurrentGrade[2] > 1);   // the two wins' exp raised the role, so the guided upgrade takes
         Assert.True(Under(UI._UpgradePageObj.GetComponent<GunInfo>()._backBtn, UI._guideCanvasImages[7]));
         Tap("Canvas StartingGame");
         Assert.Equal(3, P._guideId);
@@ -231,7 +232,7 @@ public class MenuTests : GameTest
         LevelInfo page = UI._prepareStartGamePage1.GetComponent<LevelInfo>();
         Assert.True(UI._prepareStartGamePage1.activeSelf);
         Assert.Equal("1600", page._rewardGold.text);   // level 5's hell gold and exp
-        Assert.Equal("600", page._rewardExp.text);
+        Assert.Equal("1000", page._rewardExp.text);
         Assert.Equal("13", page._challengeTimes.text);
         Assert.Equal(new[] { "1", "1", "1" }, page._rewardThingsNum.Select(t => t.text));
         P.CurDataGet();
@@ -249,7 +250,7 @@ public class MenuTests : GameTest
         Assert.Equal("扫荡成功", Info);
         Assert.Equal(500, P._diamondNum);
         Assert.Equal(10 + 800, P._goldNum);
-        Assert.Equal(300, P._currentSchduleExpOfRole);
+        Assert.Equal(500, P._currentSchduleExpOfRole);
         Assert.Equal(new[] { 2, 2, 0 }, P._expCardNum);
         Assert.Equal(new[] { 1, 0, 0 }, P._trainCardNum);
         Assert.Equal(19, P._canChallengeNum[10]);
