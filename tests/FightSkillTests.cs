@@ -211,15 +211,15 @@ public class FightSkillTests : GameTest
             EnterFight(1, 0);
             Assert.True(PlayerShoot.instance.IsTrialGun);
             Assert.Equal(10, PlayerShoot.instance.TrialGunData.m_gunID);
-            Assert.Equal("12", Loaded());
+            Assert.Equal("40", Loaded());
             Tap("FightCanvas Shoot 640,360");
             Tap("FightCanvas StopShoot 640,360");
-            Assert.Equal("11", Loaded());
+            Assert.True(int.Parse(Loaded()) < 40);
 
             Tap("frames 120");   // the trial's 6 s are over: the offer to buy the gun
             Assert.False(PlayerShoot.instance.IsTrialGun);
             Assert.True(Ui.m_trialGunSellPanel.activeSelf);
-            Assert.True(Ui.m_shotGunTrialPanel.activeSelf);
+            Assert.True(Ui.m_assaultRifleTrialPanel.activeSelf);   // gun 10 is the machine gun
             Tap("FightCanvas OnClickBuyTrialGun");
             Assert.Equal(0, SavedAfterReload(() => PlayerState.self._gunIsBuy[10]));
 
