@@ -1,9 +1,11 @@
 // The Unity player's part for this game: loads the scenes (Scenes), runs the frames and takes typed
 // commands on standard input, one a line:
-//   <object path> <Method> [argument]   a tap: calls the method on one of the object's components
+//   <object path> <Method> [argument]   a tap: calls the public method on one of the object's components
+//   key Escape                          holds the key down for one frame (Android's back key)
 //   frames N                            runs N frames
 //   quit                                ends (so does the end of input)
-// After each it prints the new log lines and the UI texts that changed ("object path: text").
+// After each it prints the new log lines, the UI texts that changed ("object path: text") and the pages
+// shown or hidden ("shown: object path").
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -20,6 +22,13 @@ public static class Program
 
     static int printedLog;
     static readonly Dictionary<Text, string> shownTexts = new Dictionary<Text, string>();
+    static readonly Dictionary<GameObject, bool> shownPages = new Dictionary<GameObject, bool>();
+
+    // Components that no button sends to: the billing answer comes from the billing stand-in alone, and
+    // PlayerState and the player's own components are reached by the game's code only.
+    static readonly Type[] NoTaps = { typeof(Payment), typeof(PlayerState), typeof(PlayerHealth), typeof(PlayerShoot), typeof(PlayerMove) };
+    // Public methods that the code calls and no button names: they grant what a purchase grants.
+    static readonly string[] NotButtons = { "UIManager.ShowVipThings", "UIManager.SetGoldsAdd", "UIManager.SetDiamondAdd" };
 
     public static int Main(string[] args)
     {
@@ -47,6 +56,7 @@ public static class Program
         PlayerLoop.Reset();
         printedLog = 0;
         shownTexts.Clear();
+        shownPages.Clear();
         PlayerLoop.persistentDataPath = save;
         PlayerLoop.sceneLoader = Scenes.Build;
         PlayerLoop.fieldFiller = Scenes.Fill;
@@ -54,7 +64,7 @@ public static class Program
         PlayerLoop.RunFrames(StartFrames);
     }
 
-    // One typed command: "frames N" or a tap "<object path> <Method> [argument]"; false if it could not be run.
+    // One typed command: "frames N", "key K" or a tap "<object path> <Method> [argument]"; false if it could not be run.
     public static bool Command(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -62,6 +72,14 @@ public static class Program
         if (words.Length == 2 && words[0] == "frames" && int.TryParse(words[1], out int n))
         {
             PlayerLoop.RunFrames(n);
+            return true;
+        }
+        if (words.Length == 2 && words[0] == "key" && Enum.TryParse(words[1], out KeyCode key))
+        {
+            Input.SetKey(key, true);
+            PlayerLoop.RunFrames(1);
+            Input.SetKey(key, false);
+            PlayerLoop.RunFrames(CommandFrames);
             return true;
         }
         if (!Tap(words)) return false;
@@ -80,21 +98,22 @@ public static class Program
             string argument = k + 1 < words.Length ? string.Join(" ", words, k + 1, words.Length - k - 1) : null;
             return Call(go, path, words[k], argument);
         }
-        Console.WriteLine(words.Length < 2 ? "commands: <object path> <Method> [argument] | frames N | quit"
+        Console.WriteLine(words.Length < 2 ? "commands: <object path> <Method> [argument] | key Escape | frames N | quit"
                                            : "unknown object in: " + string.Join(" ", words));
         return false;
     }
 
-    // A public or private instance method of that name on one of the object's components, with no
-    // parameter or one that the argument converts to.
+    // A public instance method of that name on one of the object's components, with no parameter or one
+    // that the argument converts to; a method that no button reaches (Tappable) is refused.
     static bool Call(GameObject go, string path, string name, string argument)
     {
-        bool named = false;
+        bool named = false, refused = false;
         foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
             for (Type t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (m.Name != name || m.IsGenericMethodDefinition) continue;
+                    if (!Tappable(m)) { refused = true; continue; }
                     named = true;
                     ParameterInfo[] ps = m.GetParameters();
                     object[] args = null;
@@ -109,8 +128,17 @@ public static class Program
                     return true;
                 }
         Console.WriteLine(named ? "no " + name + " on " + path + " takes " + (argument == null ? "no argument" : "\"" + argument + "\"")
-                                : "unknown method: " + name + " on " + path);
+                        : refused ? "refused: no button sends " + name + " to " + path
+                                  : "unknown method: " + name + " on " + path);
         return false;
+    }
+
+    // What a button can send: a public method, not a property accessor, one that the code doesn't keep
+    // for itself (NotButtons), on a component that buttons send to (NoTaps).
+    static bool Tappable(MethodInfo m)
+    {
+        return m.IsPublic && !m.IsSpecialName && Array.IndexOf(NoTaps, m.DeclaringType) < 0
+            && Array.IndexOf(NotButtons, m.DeclaringType.Name + "." + m.Name) < 0;
     }
 
     // int, float, bool, string; a PointerEventData (the fight's touch handlers) from "x,y" screen coordinates.
@@ -144,9 +172,30 @@ public static class Program
                 shownTexts[text] = now;
                 Console.WriteLine(PathOf(go.transform) + ": " + now.Replace("\n", "\\n"));
             }
-        var gone = new List<Text>();
-        foreach (Text text in shownTexts.Keys) if (!text) gone.Add(text);
-        foreach (Text text in gone) shownTexts.Remove(text);
+        Forget(shownTexts);
+        PrintPages();
+    }
+
+    // The pages: the objects right under a root Canvas, printed when they are shown or hidden.
+    static void PrintPages()
+    {
+        foreach (GameObject go in PlayerLoop.AllObjects())
+        {
+            Transform canvas = go.transform.parent;
+            if (canvas == null || canvas.parent != null || canvas.gameObject.GetComponents<Canvas>().Length == 0) continue;
+            if (shownPages.TryGetValue(go, out bool shown) && shown != go.activeSelf)
+                Console.WriteLine((go.activeSelf ? "shown: " : "hidden: ") + PathOf(go.transform));
+            shownPages[go] = go.activeSelf;
+        }
+        Forget(shownPages);
+    }
+
+    // Drops what was destroyed since.
+    static void Forget<T, V>(Dictionary<T, V> shown) where T : UnityEngine.Object
+    {
+        var gone = new List<T>();
+        foreach (T o in shown.Keys) if (!o) gone.Add(o);
+        foreach (T o in gone) shown.Remove(o);
     }
 
     static string PathOf(Transform t)

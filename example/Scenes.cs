@@ -165,6 +165,20 @@ public static class Scenes
         ui._interfaceObjs[11] = ui._prepareStartGamePage2;
         // The four offers (VIP, gun, role, one-element gift) are the pages that their Exit handlers close.
         ui._fourGifts[0] = TimeAboutScript.self._vipPage; ui._fourGifts[1] = ui._gunGiftPage; ui._fourGifts[2] = ui._roleGiftPage; ui._fourGifts[3] = ui._oneElementGiftPage;
+        TimeAboutScript.self._vipPage.transform.SetParent(canvas.transform, false);
+        // Pages that the scene holds hidden until the code opens them; the home page shows.
+        var hidden = new List<GameObject>(ui._interfaceObjs);
+        hidden.AddRange(ui._fourGifts);
+        hidden.AddRange(ui._trialGunPage);
+        hidden.AddRange(ui._gotThingsPageObjs);
+        hidden.AddRange(new[] { ui._diamondTransferPage, ui._goldTransferPage, ui._lockPage, ui._helpPage, ui._aboutPage, ui._duiHuanPage });
+        foreach (GameObject page in hidden) page.SetActive(false);
+        // Each bag gun tile as the scene holds it: Buy shown, the equip buttons hidden, outside the owned grid.
+        foreach (GameObject tile in ui._bagInterfaceGunObjs)
+        {
+            tile.GetComponent<GunInfo>().EquipmentBtn.SetActive(false);
+            tile.GetComponent<GunInfo>().EquipedBtn.SetActive(false);
+        }
         // Payment.Awake saves PlayerState's data, so it comes after PlayerState has started; the SDK calls
         // back to the object named "JavaInterface".
         if (!Payment.self) AfterStarts(() => Make("JavaInterface", null, typeof(Payment)));
@@ -193,7 +207,8 @@ public static class Scenes
         Make("Camera", null, typeof(Camera)).transform.SetParent(canvas.transform, false);
         var ui = canvas.AddComponent<FightUIManager>();
         // Panels that the scene holds hidden until the code opens them.
-        foreach (GameObject panel in new[] { ui._buyGoldPage, ui.m_vipPanel, ui.m_revivePanel, ui.m_skillPanelBuy, ui.m_manSkillBuy, ui.m_femaleSkillBuy, ui.m_buyFlashBombSkill, ui.m_trialGunSellPanel })
+        foreach (GameObject panel in new[] { ui._buyGoldPage, ui.m_vipPanel, ui.m_revivePanel, ui.m_skillPanelBuy, ui.m_manSkillBuy, ui.m_femaleSkillBuy, ui.m_buyFlashBombSkill, ui.m_trialGunSellPanel,
+                                             ui.m_pausePanel, ui.m_accountPanel, ui.m_winPanel, ui.m_losePanel })
             panel.SetActive(false);
         Make("EventSystem", null, typeof(EventSystem));
     }

@@ -711,6 +711,15 @@ public class PlayerState : MonoBehaviour {
             }
         }
 
+        // Guns bought in an earlier session: as each purchase path leaves them.
+        for (int i = 0; i < UIManager.self._bagInterfaceGunObjs.Length; i++) {
+            if (_gunIsBuy[i] == 1) {
+                UIManager.self._bagInterfaceGunObjs[i].GetComponent<GunInfo>().BuyBtn.SetActive(false);
+                UIManager.self._bagInterfaceGunObjs[i].GetComponent<GunInfo>().EquipmentBtn.SetActive(true);
+                UIManager.self.HaveBuiedGunFun(i);
+            }
+        }
+
         //根据数据状态，查找Image资源加载到游戏主界面
         //目前枪械装备的状态需要该变
         for (int i = 0; i < _weaponGrovee1.Length; i++) {

@@ -42,6 +42,21 @@ public class GunAndRoleTests : GameTest
     }
 
     [Fact]
+    public void GunsBoughtInAnEarlierSessionShowAsOwnedAfterARestart()
+    {
+        Given(() => { S._gunIsBuy[1] = 1; S._gunIsBuy[13] = 1; });
+        Program.Start(save);
+        foreach (int gun in new[] { 1, 13 })
+        {
+            Assert.False(Info(U._bagInterfaceGunObjs[gun]).BuyBtn.activeSelf);
+            Assert.True(Info(U._bagInterfaceGunObjs[gun]).EquipmentBtn.activeSelf);
+            Assert.Equal(U._haveBuiedGunGrid.transform, U._haveBuiedGunObjs[gun].transform.parent);
+        }
+        Assert.True(Info(U._bagInterfaceGunObjs[2]).BuyBtn.activeSelf);   // not bought
+        Assert.NotEqual(U._haveBuiedGunGrid.transform, U._haveBuiedGunObjs[2].transform.parent);
+    }
+
+    [Fact]
     public void TooLittleMoneyOpensTheTopUpPageAndOtherBuyButtonsFollowTheirRules()
     {
         // Recommended gun of level 3 (gun 1, 200 gold) with 10 gold: the gold page, nothing bought.

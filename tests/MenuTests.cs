@@ -22,14 +22,6 @@ public class MenuTests : GameTest
         Program.Start(save);
     }
 
-    static void Escape()
-    {
-        Input.SetKey(KeyCode.Escape, true);
-        Tap("frames 1");
-        Input.SetKey(KeyCode.Escape, false);
-        Tap("frames 10");
-    }
-
     // The fight's own end of a won level, then its "back home" button: LOADING, then MENU.
     static void WinAndGoHome()
     {
@@ -79,7 +71,7 @@ public class MenuTests : GameTest
     public void PagesOpenAndCloseByButtonAndBackKeyAndTheLastBackExits()
     {
         Tap("Canvas HomePagePlayGame");
-        Escape();                               // no back key during the guide
+        Tap("key Escape");                      // no back key during the guide
         Assert.True(UI._gunShowPageObj.activeSelf);
         Assert.False(UI._homepage.activeSelf);
 
@@ -91,19 +83,19 @@ public class MenuTests : GameTest
         Assert.True(UI._rolePage.activeSelf);
         Assert.False(UI._BagPag.activeSelf);
         Assert.False(UI._gunShowPageObj.activeSelf);
-        Escape();
+        Tap("key Escape");
         Assert.True(UI._BagPag.activeSelf);
         Assert.False(UI._rolePage.activeSelf);
-        Escape();
+        Tap("key Escape");
         Assert.True(UI._gunShowPageObj.activeSelf);
         Assert.False(UI._BagPag.activeSelf);
-        Escape();                               // ToHomePage: the title intro again
+        Tap("key Escape");                      // ToHomePage: the title intro again
         Assert.True(UI._homepage.activeSelf);
         Assert.False(UI._gunShowPageObj.activeSelf);
         Tap("frames 100");
         Assert.True(UI._homePagePlayBtnObjs.activeSelf);
         Assert.DoesNotContain("PaymentSDK exitGame()", PlayerLoop.log);
-        Escape();
+        Tap("key Escape");
         Assert.Contains("PaymentSDK exitGame()", PlayerLoop.log);
 
         Tap("Canvas HomePagePlayGame");
@@ -184,7 +176,7 @@ public class MenuTests : GameTest
         Assert.True(P._gunCurrentGrade[2] > 1);
         Assert.Equal(0, P._goldNum);
 
-        Veteran(() => { P._gunCurrentGrade[2] = 1; P._expCardNum[0] = 3; });
+        Veteran(() => { P._gunCurrentGrade[2] = 1; P._expCardNum[2] = 3; });
         Tap("Canvas UpgradeInterfaceShowGunInfomation 2");
         Tap("Canvas ToUpgradeInterface");
         Tap("Canvas UpgradeOneGun");

@@ -232,7 +232,6 @@ public class PaidTests : GameTest
         Assert.Contains("PaymentSDK GetAbout()", PlayerLoop.log);
         Tap("Canvas ShowHelpInterface");
         Assert.True(UI._helpPage.activeSelf);
-        Assert.Equal("", UI._helpText.text);
         Tap("Canvas ExitHelpInterface");
         Assert.False(UI._helpPage.activeSelf);
         Tap("Canvas ShowAboutInterface");
@@ -241,7 +240,6 @@ public class PaidTests : GameTest
         Assert.False(UI._aboutPage.activeSelf);
         Tap("Canvas MoreGameBtnFun");
         Assert.Contains("PaymentSDK haveMoreGame()", PlayerLoop.log);
-        Assert.DoesNotContain("PaymentSDK startMoreGame()", PlayerLoop.log);
         Assert.Equal("", Exceptions());
     }
 

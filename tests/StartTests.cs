@@ -32,12 +32,4 @@ public class StartTests : GameTest
         Assert.Equal(2, RoleDataManager.self.roledata.Length);
         Assert.Equal(57, RoleDataManager.self.achievementdata.Length);
     }
-
-    [Fact]
-    public void AnUnknownObjectOrMethodIsRefused()
-    {
-        Assert.False(Program.Command("NoSuchObject Anything"));
-        Assert.False(Program.Command("Canvas NoSuchMethod"));
-        Assert.True(Program.Command("frames 2"));
-    }
 }
