@@ -73,7 +73,7 @@ public static class Scenes
         ["FightNumManager.m_normalNumNum"] = 10f, ["FightNumManager.m_criticalHitNumNum"] = 10f,
         ["FightUIManager.m_coinNum"] = 10f, ["FightUIManager.m_addCoinNum"] = 10f,
         ["PlayerShoot.m_timeReachMaxRecoil"] = 1f, ["EnemyMove.m_timeToFireInTheHole"] = 10f,
-        ["RewardStar.m_coinNum"] = 3f,
+        ["EnemyShoot.m_timeBetweenTwoBullets"] = 0.5f, ["RewardStar.m_coinNum"] = 3f,
         ["Bomb.m_speed"] = 10f, ["Bomb.m_damage"] = 10f, ["Bomb.m_radius"] = 3f,
         ["LovingHeartMove.m_scaleTime"] = 0.5f, ["LovingHeartMove.m_alpahTime"] = 0.5f,
         ["FightNum.m_waitTime"] = 0.2f, ["FightNum.m_moveSpeed"] = 1f, ["FightNum.m_fadeSpeed"] = 1f,
@@ -82,6 +82,16 @@ public static class Scenes
         ["FightUIManager.m_leftHealthNumAddSpeed"] = 100f, ["FightUIManager.m_missionTimeAddSpeed"] = 30f,
         ["Missile.m_missileSpeed"] = 20f, ["Missile.m_radius"] = 3f,
         ["GunDataS.m_shootType"] = ShootTypeS.continuously, ["GunDataS.m_timeBetweenTwoBullets"] = 0.1f,   // the unlimited-fire gun
+    };
+
+    // Animation clip events: (class of a component on the animated object, state value) -> the method
+    // that the state's clip calls and its time into the clip (the stand-in Animator sends them).
+    static readonly Dictionary<(Type, int), (string, float)> ClipEvents = new Dictionary<(Type, int), (string, float)>
+    {
+        [(typeof(EnemyMove), 2)] = ("Shoot", 0.5f), [(typeof(EnemyMove), 20)] = ("Shoot", 0.5f),   // lvBing, Swat, HongTouJin
+        [(typeof(EnemyMove), 11)] = ("StartRagdoll", 1f), [(typeof(EnemyMove), 12)] = ("StartRagdoll", 1f), [(typeof(EnemyMove), 13)] = ("StartRagdoll", 1f),
+        [(typeof(BareHeadedMove), 3)] = ("WaveSword", 0.5f), [(typeof(EnemyShellMove), 1)] = ("ShowGunFire", 0.3f),
+        [(typeof(BossIronMove), 1)] = ("Shoot", 1f), [(typeof(BossIronMove), 2)] = ("LaunchMissile", 0.3f),
     };
 
     // Prefab fields (GameObjects the code Instantiates whose copies must carry components or a tag from
@@ -179,6 +189,7 @@ public static class Scenes
     static void Fight()
     {
         Stage();
+        Animator.clipEvents = ClipEvents;
         Make("GameController", "GameController", typeof(AnimatorHashID));
         Make("SceneManager", null, typeof(SceneManager));
         // The player is the main camera: SceneManager and PlayerMove move it, enemies aim at it.

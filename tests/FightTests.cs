@@ -181,8 +181,7 @@ public class FightTests : GameTest
         StartLevel(0);
         Assert.True(Until(() => Alive.Count == 2 && DialogOver()));
         Shots(Alive[0]);
-        // Enemy gunfire comes from animation events, which the stand-in Animator doesn't raise: the hits land here.
-        PlayerHealth.instance.TakeDamage(1000f);
+        PlayerHealth.instance.TakeDamage(1000f);   // enemy fire would take a while: the fatal hit lands here
         Assert.Equal(0f, Time.timeScale);   // the revive offer
         Assert.True(Until(() => PlayerState.self._isVectory == 0, 400));   // its 9 s countdown ran out
         Assert.True(FightUIManager.instance.m_losePanel.activeSelf && !FightUIManager.instance.m_winPanel.activeSelf);
@@ -194,6 +193,15 @@ public class FightTests : GameTest
         Assert.True(UIManager.self._rolePage.activeSelf);
         Assert.Equal(-1, PlayerState.self._toBagOrROlePage);
         Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void EnemyFireLowersThePlayersHealth()
+    {
+        PastTheGuide();
+        StartLevel(0);
+        Assert.True(Until(() => PlayerHealth.instance.GetHealthPercent() < 1f));
+        Assert.DoesNotContain("被手雷击中", PlayerLoop.log);   // shot, not hit by a grenade
     }
 
     [Fact]
