@@ -101,7 +101,7 @@ public static class Scenes
         ["SceneManager.m_enemy"] = i => Head(Prefab("Enemy" + (EnemyType)i, Enemies[i].tag, Enemies[i].parts)),
         ["SceneManager.m_hostage"] = i => Prefab("Hostage", "Hostage", typeof(Animator), typeof(Collider), typeof(HostageMove), typeof(HostageHealth)),
         ["EnemyMove.m_bombPrefab"] = i => Prefab("Bomb", "EnemyBomb", typeof(Collider), typeof(Bomb)),
-        ["BossIronShoot.m_missile"] = i => Hit(Prefab("EnemyMissile", "EnemyMissile", typeof(Missile))),  // shot through its child
+        ["BossIronShoot.m_missile"] = i => EnemySide(Hit(Prefab("EnemyMissile", "EnemyMissile", typeof(Missile)))),  // shot through its child
         ["PlayerShoot.m_missile"] = i => Prefab("Missile", "Untagged", typeof(Missile)),
     };
 
@@ -321,6 +321,13 @@ public static class Scenes
         go.tag = tag;
         foreach (Type t in parts) go.AddComponent(t);
         return go;
+    }
+
+    // An enemy's missile: it hurts the player, not the enemies.
+    static GameObject EnemySide(GameObject missile)
+    {
+        missile.GetComponent<Missile>().m_isPlayer = false;
+        return missile;
     }
 
     // A prefab that a shot hits through a child (the code checks the hit collider's parent).

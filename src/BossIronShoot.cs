@@ -22,6 +22,7 @@ public class BossIronShoot : MonoBehaviour {
 		m_damage = m_b + m_b * 0.2f * PlayerState.self.GetCurLevelId();
 		m_damage += m_damage * PlayerState.self.GetLevelDifficultyValue();
 		m_player = GameObject.FindGameObjectWithTag("MainCamera");
+		InitMissile();
 	}
 	
 	//初始化导弹
