@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Holds only the start health, current health and dead flag; IsDead stays false because nothing in
-/// this class sets it.
+/// Start health, current health and dead flag; the first hit that takes health to 0 reports the
+/// death.
 /// </summary>
 public class BossEmitterHealth : MonoBehaviour
 {
@@ -18,6 +18,7 @@ public class BossEmitterHealth : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
+		m_currentHealth = m_startHealth;
 	}
 
 	// Update is called once per frame
@@ -26,4 +27,15 @@ public class BossEmitterHealth : MonoBehaviour
 	}
 
 	public bool IsDead { get { return m_isDead; } }
+
+	public void TakeDamage(float damage)
+	{
+		m_currentHealth -= damage;
+		FightUIManager.instance.ShowBossBloodBar(Mathf.Lerp(0f, 1f, m_currentHealth / m_startHealth));
+		if (m_currentHealth <= 0 && !m_isDead)
+		{
+			m_isDead = true;
+			SceneManager.instance.EnemyDeathManager(gameObject, GetComponent<BossEmitterMove>().IsTarget);
+		}
+	}
 }

@@ -68,9 +68,12 @@ public class BossEmitterMove : MonoBehaviour {
 
     private BossEmitterHealth m_health;
 
+    public bool IsTarget { get { return m_isTarget; } }
+
     void Start() {
         m_hash = GameObject.FindGameObjectWithTag("GameController").GetComponent<AnimatorHashID>();
         m_anim = GetComponent<Animator>();
+        m_health = GetComponent<BossEmitterHealth>();
 
         m_target = GameObject.FindGameObjectWithTag("MainCamera");
 
@@ -94,6 +97,9 @@ public class BossEmitterMove : MonoBehaviour {
     }
 
     void Update() {
+        if (m_health.IsDead) {
+            return;
+        }
         // An AutoSetDestination move, used when switching missions, takes priority over normal
         // path and stroll movement until it finishes.
         if (!m_isSetDestination)

@@ -1270,6 +1270,8 @@ public class PlayerShoot : MonoBehaviour
             } else {
                 bossIronHealth.TakeDamage(damage);
             }
+        } else if (root.CompareTag("EnemyBossEmitter")) {
+            root.GetComponent<BossEmitterHealth>().TakeDamage(damage);
         } else if (root.tag == "EnemyBomb") {
             root.GetComponent<Bomb>().HitDestroy();
         } else if (root.CompareTag("EnemyBareHead")) {
