@@ -82,6 +82,12 @@ public static class Scenes
         ["FightUIManager.m_leftHealthNumAddSpeed"] = 100f, ["FightUIManager.m_missionTimeAddSpeed"] = 30f,
         ["Missile.m_missileSpeed"] = 20f, ["Missile.m_radius"] = 3f,
         ["GunDataS.m_shootType"] = ShootTypeS.continuously, ["GunDataS.m_timeBetweenTwoBullets"] = 0.1f,   // the unlimited-fire gun
+        // the other enemy kinds
+        ["BareHeadedMove.m_distanceBetweenPlayer"] = 3f, ["BareHeadedHealth.m_timeHealthHide"] = 2f,
+        ["DoubleGunMove.m_moveSpeed"] = 3f, ["DoubleGunHealth.m_timeHealthHide"] = 2f, ["DoubleGunShoot.m_timeBetweenTwoBullets"] = 0.5f,
+        ["EnemyShellMove.m_moveSpeed"] = 3f, ["BossEmitterMove.m_moveSpeed"] = 3f, ["BossEmitterHealth.m_startHealth"] = 3000f,
+        ["BossEmitterMove.m_gunPos"] = new[] { new Vector3(-2f, 2f, 0f), new Vector3(2f, 2f, 0f) },
+        ["EmitterGun.m_damp"] = 5f, ["EmitterBall.m_damp"] = 5f, ["BulletHide.m_time"] = 5f,
     };
 
     // Animation clip events: (class of a component on the animated object, state value) -> the method
@@ -92,6 +98,8 @@ public static class Scenes
         [(typeof(EnemyMove), 11)] = ("StartRagdoll", 1f), [(typeof(EnemyMove), 12)] = ("StartRagdoll", 1f), [(typeof(EnemyMove), 13)] = ("StartRagdoll", 1f),
         [(typeof(BareHeadedMove), 3)] = ("WaveSword", 0.5f), [(typeof(EnemyShellMove), 1)] = ("ShowGunFire", 0.3f),
         [(typeof(BossIronMove), 1)] = ("Shoot", 1f), [(typeof(BossIronMove), 2)] = ("LaunchMissile", 0.3f),
+        [(typeof(RobotMove), 0)] = ("Shoot", 1f),           // the robot's stand: its gun (BossIronShoot on its prefab)
+        [(typeof(EmitterGun), 9)] = ("ShowGunFire", 0.5f),  // the emitter's guns (EnemyShellShoot on their prefab)
     };
 
     // Prefab fields (GameObjects the code Instantiates whose copies must carry components or a tag from
@@ -102,6 +110,8 @@ public static class Scenes
         ["SceneManager.m_hostage"] = i => Prefab("Hostage", "Hostage", typeof(Animator), typeof(Collider), typeof(HostageMove), typeof(HostageHealth)),
         ["EnemyMove.m_bombPrefab"] = i => Prefab("Bomb", "EnemyBomb", typeof(Collider), typeof(Bomb)),
         ["BossIronShoot.m_missile"] = i => EnemySide(Hit(Prefab("EnemyMissile", "EnemyMissile", typeof(Missile)))),  // shot through its child
+        ["BossEmitterMove.m_gun"] = i => Prefab("EmitterGun", "Untagged", typeof(Animator), typeof(EmitterGun), typeof(EnemyShellShoot)),
+        ["BossEmitterMove.m_energyBall"] = i => Prefab("EnergyBall", "Untagged", typeof(EmitterBall), typeof(BulletHide)),   // hidden after its time
         ["PlayerShoot.m_missile"] = i => Prefab("Missile", "Untagged", typeof(Missile)),
     };
 
@@ -116,8 +126,15 @@ public static class Scenes
         Enemy("Enemy", typeof(EnemyMove), typeof(EnemyHealth), typeof(EnemyShoot)),                       // Swat_4
         Enemy("EnemyRoit", typeof(EnemyShellMove), typeof(EnemyShellHealth), typeof(EnemyShellShoot)),    // RoitPolice_5
         Enemy("Enemy", typeof(EnemyMove), typeof(EnemyHealth), typeof(EnemyShoot)),                       // HongTouJin_6
-        Enemy("EnemyRobot", typeof(RobotMove), typeof(RobotHealth)),                                      // Robot_7
+        Enemy("EnemyRobot", typeof(RobotMove), typeof(RobotHealth), typeof(BossIronShoot)),               // Robot_7
         Enemy("EnemyBossIron", typeof(BossIronMove), typeof(BossIronHealth), typeof(BossIronShoot)),      // BossIron_8
+    };
+
+    // The stage's enemies by level, at Mission1/Enemy1, Enemy2, Mission2/Enemy1, ... (soldiers past the
+    // list and on the other levels).
+    static readonly Dictionary<int, EnemyType[]> LevelEnemies = new Dictionary<int, EnemyType[]>
+    {
+        [4] = new[] { EnemyType.Swat_4, EnemyType.HongTouJin_6, EnemyType.guangTou_1, EnemyType.RoitPolice_5, EnemyType.DoubleGun_3, EnemyType.BossEmitter_2 },
     };
 
     static (string, Type[]) Enemy(string tag, params Type[] scripts)
@@ -188,7 +205,8 @@ public static class Scenes
 
     static void Fight()
     {
-        Stage();
+        int level = PlayerState.self._curLevelId;
+        Stage(level);
         Animator.clipEvents = ClipEvents;
         Make("GameController", "GameController", typeof(AnimatorHashID));
         Make("SceneManager", null, typeof(SceneManager));
@@ -212,8 +230,9 @@ public static class Scenes
     // The placeholder stage: Scene/Mission1..3, each with PlayerPosition/p1, p2 and the spawn points
     // Enemy1, Enemy2 (each with its path points p1, p2 and stroll point x1). Plain objects, not
     // placeholders: the code walks p1, p2, ... until one is missing.
-    static void Stage()
+    static void Stage(int level)
     {
+        EnemyType[] types = LevelEnemies.TryGetValue(level, out EnemyType[] listed) ? listed : new EnemyType[0];
         var scene = new GameObject("Scene");
         for (int m = 1; m <= Missions; m++)
         {
@@ -230,7 +249,8 @@ public static class Scenes
                 Point(Node("p2", spawn, spawn.transform.position + new Vector3(0f, 0f, -4f)));   // comes at the player
                 Point(Node("x1", spawn, spawn.transform.position + new Vector3(0f, 0f, -8f)));
                 var info = spawn.AddComponent<EnemyStartInfo>();
-                info.m_type = EnemyType.lvBing_0;
+                int n = 2 * (m - 1) + e - 1;
+                info.m_type = n < types.Length ? types[n] : EnemyType.lvBing_0;
                 info.m_next = next;
                 info.m_timeToCreateNext = 1f;
                 next = spawn.transform;
