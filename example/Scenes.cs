@@ -131,11 +131,15 @@ public static class Scenes
     };
 
     // The stage's enemies by level, at Mission1/Enemy1, Enemy2, Mission2/Enemy1, ... (soldiers past the
-    // list and on the other levels).
+    // list and on the other levels). On the boss levels each mission's Enemy1 is the target.
     static readonly Dictionary<int, EnemyType[]> LevelEnemies = new Dictionary<int, EnemyType[]>
     {
         [4] = new[] { EnemyType.Swat_4, EnemyType.HongTouJin_6, EnemyType.guangTou_1, EnemyType.RoitPolice_5, EnemyType.DoubleGun_3, EnemyType.BossEmitter_2 },
+        [5] = new[] { EnemyType.Robot_7 },
+        [6] = new[] { EnemyType.BossIron_8 },
     };
+    static readonly HashSet<int> BossLevels = new HashSet<int> { 5, 6 };
+    const int EndlessLevel = 7;   // waves at Mission1 of the kinds SceneManager draws
 
     static (string, Type[]) Enemy(string tag, params Type[] scripts)
     {
@@ -209,7 +213,9 @@ public static class Scenes
         Stage(level);
         Animator.clipEvents = ClipEvents;
         Make("GameController", "GameController", typeof(AnimatorHashID));
-        Make("SceneManager", null, typeof(SceneManager));
+        var manager = Make("SceneManager", null, typeof(SceneManager)).GetComponent<SceneManager>();
+        manager.m_isBossScene = BossLevels.Contains(level);
+        manager.m_isUnlimitedScene = level == EndlessLevel;
         // The player is the main camera: SceneManager and PlayerMove move it, enemies aim at it.
         Make("Main Camera", "MainCamera", typeof(Camera), typeof(AudioSource), typeof(PlayerHealth), typeof(PlayerShoot), typeof(PlayerMove));
         Make("ChangeMagazineManager", null, typeof(ChangeMagazineManager));
@@ -251,6 +257,7 @@ public static class Scenes
                 var info = spawn.AddComponent<EnemyStartInfo>();
                 int n = 2 * (m - 1) + e - 1;
                 info.m_type = n < types.Length ? types[n] : EnemyType.lvBing_0;
+                info.m_isTarget = e == 1 && BossLevels.Contains(level);
                 info.m_next = next;
                 info.m_timeToCreateNext = 1f;
                 next = spawn.transform;
@@ -260,6 +267,7 @@ public static class Scenes
             missionInfo.m_timeToSpawnEnemy = 1f;
             missionInfo.m_firstEnemy = next;
             missionInfo.m_enemyNum = 2;
+            missionInfo.m_missionTime = 30f;   // on a boss level the player moves on after it
             if (m == 1) Pickups(mission, missionInfo, z);
         }
     }

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The fight (jobs 26, 27, 28, 33), entered from the menu as a player does: level page, then start.
+// The fight (jobs 26, 27, 28, 33, 34), entered from the menu as a player does: level page, then start.
 public class FightTests : GameTest
 {
     readonly List<string> scenes = new List<string>();
@@ -195,6 +195,17 @@ public class FightTests : GameTest
         Assert.Equal(1f, Time.timeScale);
     }
 
+    // A save whose role is trained far up: a pistol shot does about 1000.
+    static void StrongRole() { PlayerState.self._roleCurrentGrade[0] = 1000; }
+
+    // Shots at an enemy of any kind until it is no longer on the fight's list or its health says dead.
+    static bool Kill(GameObject enemy)
+    {
+        Behaviour health = enemy.GetComponents<Behaviour>().First(c => c.GetType().Name.EndsWith("Health"));
+        while (SceneManager.instance.EnemyList.Contains(enemy) && !(bool)health.GetType().GetProperty("IsDead").GetValue(health)) Fire(enemy);
+        return false;
+    }
+
     [Fact]
     public void EnemyFireLowersThePlayersHealth()
     {
@@ -202,6 +213,35 @@ public class FightTests : GameTest
         StartLevel(0);
         Assert.True(Until(() => PlayerHealth.instance.GetHealthPercent() < 1f));
         Assert.DoesNotContain("被手雷击中", PlayerLoop.log);   // shot, not hit by a grenade
+    }
+
+    [Fact]
+    public void ABossLevelIsWonByKillingItsTarget()
+    {
+        PastTheGuide();
+        StrongRole();
+        StartLevel(6);
+        Assert.True(Until(() => SceneManager.instance.EnemyList.Count == 2 && DialogOver()));
+        GameObject boss = SceneManager.instance.EnemyList[0], soldier = SceneManager.instance.EnemyList[1];
+        Assert.True(boss.CompareTag("EnemyBossIron") && FightUIManager.instance.m_bossTimeText.gameObject.activeSelf);
+        Kill(boss);
+        Assert.True(Until(() => PlayerState.self._isVectory == 1));
+        Assert.False(soldier.GetComponent<EnemyHealth>().IsDead);
+        Assert.Equal("", Exceptions());
+    }
+
+    [Fact]
+    public void AnEndlessLevelEndsAfterItsWaves()
+    {
+        PastTheGuide();
+        StrongRole();
+        StartLevel(7);
+        var fought = new HashSet<GameObject>();
+        Assert.True(Until(() => PlayerState.self._isVectory == 1 || (TouchPanel && SceneManager.instance.EnemyList.Count > 0
+            && fought.Add(SceneManager.instance.EnemyList[0]) && Kill(SceneManager.instance.EnemyList[0]))));
+        Assert.Equal(2 * 5, fought.Count);   // 2 a wave, 5 waves
+        Assert.Equal(0, SceneManager.instance.CurrentMissionNum);
+        Assert.Equal("", Exceptions());
     }
 
     [Fact]
