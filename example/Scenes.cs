@@ -80,7 +80,7 @@ public static class Scenes
         ["FightNum.m_moveTime"] = 1f, ["FightNum.m_hideTime"] = 1f, ["FightHeadShotNum.m_timeToScale"] = 0.3f,
         ["FightUIManager.m_headShotAllAddSpeed"] = 10f, ["FightUIManager.m_continuouslyHeadShotNumAllAddSpeed"] = 10f,
         ["FightUIManager.m_leftHealthNumAddSpeed"] = 100f, ["FightUIManager.m_missionTimeAddSpeed"] = 30f,
-        ["Missile.m_missileSpeed"] = 20f, ["Missile.m_radius"] = 3f,
+        ["Missile.m_missileSpeed"] = 6f, ["Missile.m_radius"] = 3f,   // speed: steps short enough to come within 0.5 of the target
         ["GunDataS.m_shootType"] = ShootTypeS.continuously, ["GunDataS.m_timeBetweenTwoBullets"] = 0.1f,   // the unlimited-fire gun
         // the other enemy kinds
         ["BareHeadedMove.m_distanceBetweenPlayer"] = 3f, ["BareHeadedHealth.m_timeHealthHide"] = 2f,

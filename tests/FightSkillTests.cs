@@ -109,6 +109,7 @@ public class FightSkillTests : GameTest
         GameObject[] enemies = SceneManager.instance.EnemyList.ToArray();
         Assert.Equal(2, enemies.Length);
 
+        Tap("frames 30");   // the soldiers on their way at the player
         Tap("FightCanvas OnClickMissileHitEnemy");
         Tap("frames 30");
         Assert.All(enemies, e => Assert.True(e.GetComponent<EnemyHealth>().IsDead));
