@@ -262,11 +262,11 @@ public static class Scenes
                 info.m_timeToCreateNext = 1f;
                 next = spawn.transform;
             }
-            if (m == 1) TrialGunPickup(mission, new Vector3(7f, 1.5f, z + 10f));
+            if (m == 1) TrialGunPickup(mission, new Vector3(-1.5f, 4f, z + 12f));   // above the lines of fire, seen from both player points
             var missionInfo = mission.AddComponent<MissionInfo>();
             missionInfo.m_timeToSpawnEnemy = 1f;
             missionInfo.m_firstEnemy = next;
-            missionInfo.m_enemyNum = 2;
+            missionInfo.m_enemyNum = m == 1 && level != EndlessLevel ? 3 : 2;   // Mission1's trial gun counts as a kill (none shows on the endless level)
             missionInfo.m_missionTime = 30f;   // on a boss level the player moves on after it
             if (m == 1) Pickups(mission, missionInfo, z);
         }

@@ -85,6 +85,7 @@ public class FightTests : GameTest
         Assert.True(Until(() => Alive.Count == 1 && TouchPanel));
         Shots(Alive[0], 1f);   // at its head
         Assert.True(FightNumManager.instance.m_continuouslyHeadShot.activeSelf);
+        Fire(GameObject.Find("Scene/Mission1/TrialGun/Body"));   // the trial gun pickup counts as Mission1's third kill
         Assert.True(Until(() => SceneManager.instance.CurrentMissionNum == 1));
         Assert.True(Until(() => Alive.Count == 2));
         Assert.Equal(GameObject.Find("Scene/Mission2/Enemy1/p1").transform.position, Alive[0].transform.position);
@@ -120,6 +121,7 @@ public class FightTests : GameTest
     public void WinningTheLastMissionShowsTheResultsAndTheMenuAppliesTheRewards()
     {
         PastTheGuide();
+        PlayerState.self._gunIsBuy[6] = 1;   // owned: Mission1's trial gun pickup stays hidden and counts as a kill
         int gold = PlayerState.self._goldNum, exp = PlayerState.self._currentSchduleExpOfRole;
         int trainCards = PlayerState.self._trainCardNum[0];
         StartLevel(0);
