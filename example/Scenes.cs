@@ -223,7 +223,7 @@ public static class Scenes
         Make("DialogManager", null, typeof(DialogManager));
         Make("EnemyIntroduce", null, typeof(Camera), typeof(EnemyIntroduce));
         Make("DisplayShotManager", null, typeof(DisplayShotManager));
-        Make("ActionManager", null, typeof(ActionManager));
+        Make("ActionManager", null, typeof(ActionManager)).GetComponent<ActionManager>().m_firstObjectInfo = Actors();
         GameObject canvas = Make("FightCanvas", null, typeof(Canvas));
         Make("Camera", null, typeof(Camera)).transform.SetParent(canvas.transform, false);
         var ui = canvas.AddComponent<FightUIManager>();
@@ -292,6 +292,35 @@ public static class Scenes
         Point(Node("p2", hostage, new Vector3(6f, 0f, z + 14f)));
         Point(Node("x1", hostage, new Vector3(4f, 0f, z + 11f)));
         Point(Node("x2", hostage, new Vector3(8f, 0f, z + 16f)));
+    }
+
+    // The stage's actors, off the lines of fire: a soldier walks Scene/Action1's path p1, p2; 1 s after
+    // it starts (while it lives), one walks Action2's spline SplinePoint/p1..p3. Returns the first start point.
+    static Transform Actors()
+    {
+        GameObject actor = Prefab("Actor", "Untagged", typeof(Animator));
+        ActionStartPointInfo spline = Action("Action2", actor, "SplinePoint", new Vector3(14f, 0f, 24f), new Vector3(16f, 0f, 28f), new Vector3(14f, 0f, 32f));
+        spline.m_isOpenSpline = true;
+        ActionStartPointInfo path = Action("Action1", actor, null, new Vector3(12f, 0f, 20f), new Vector3(12f, 0f, 26f));
+        path.m_nextObjectInfo = spline.transform;
+        path.m_nextObjectCreateTime = 1f;
+        return path.transform;
+    }
+
+    // A start point of an actor with its points (under the child group, if one is named), walked in 1 s each.
+    static ActionStartPointInfo Action(string name, GameObject actor, string group, params Vector3[] points)
+    {
+        GameObject start = Node(name, GameObject.Find("Scene"), points[0]);
+        GameObject parent = group == null ? start : Node(group, start, points[0]);
+        for (int i = 0; i < points.Length; i++)
+        {
+            var point = Node("p" + (i + 1), parent, points[i]).AddComponent<ActionPathPointInfo>();
+            point.m_actionType = ActionType.Walk;
+            point.m_isSmoothRotate = true;
+        }
+        var info = start.AddComponent<ActionStartPointInfo>();
+        info.m_iObject = actor;
+        return info;
     }
 
     static GameObject Pickup(GameObject mission, string tag, Vector3 position, params Type[] parts)

@@ -9,9 +9,16 @@ public class ActionManager : MonoBehaviour
 {
     public static ActionManager instance;
 
+    public Transform m_firstObjectInfo; // start point of the stage's first actor
+
     void Awake()
     {
         instance = this;
+    }
+
+    void Start()
+    {
+        StartCoroutine(GenerateNextObject(0, m_firstObjectInfo));
     }
 
     public IEnumerator GenerateNextObject(float time, Transform t)

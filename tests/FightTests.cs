@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The fight (jobs 26, 27, 28, 33, 34), entered from the menu as a player does: level page, then start.
+// The fight (jobs 26, 27, 28, 33, 34, 35), entered from the menu as a player does: level page, then start.
 public class FightTests : GameTest
 {
     readonly List<string> scenes = new List<string>();
@@ -243,6 +243,18 @@ public class FightTests : GameTest
             && fought.Add(SceneManager.instance.EnemyList[0]) && Kill(SceneManager.instance.EnemyList[0]))));
         Assert.Equal(2 * 5, fought.Count);   // 2 a wave, 5 waves
         Assert.Equal(0, SceneManager.instance.CurrentMissionNum);
+        Assert.Equal("", Exceptions());
+    }
+
+    [Fact]
+    public void TheStageActorsWalkAPathThenASpline()
+    {
+        StartLevel(0);
+        Func<string, bool> reached = point => PlayerLoop.AllObjects().Any(g => g.name == "Actor(Clone)"
+            && Vector3.Distance(g.transform.position, GameObject.Find("Scene/" + point).transform.position) < 0.01f);
+        Assert.True(Until(() => reached("Action1/p1")));
+        Assert.True(Until(() => reached("Action1/p2")));
+        Assert.True(Until(() => reached("Action2/SplinePoint/p3")));
         Assert.Equal("", Exceptions());
     }
 
