@@ -73,15 +73,33 @@ public static class Scenes
         ["FightNumManager.m_normalNumNum"] = 10f, ["FightNumManager.m_criticalHitNumNum"] = 10f,
         ["FightUIManager.m_coinNum"] = 10f, ["FightUIManager.m_addCoinNum"] = 10f,
         ["PlayerShoot.m_timeReachMaxRecoil"] = 1f, ["EnemyMove.m_timeToFireInTheHole"] = 10f,
-        ["RewardStar.m_coinNum"] = 3f,
+        ["EnemyShoot.m_timeBetweenTwoBullets"] = 0.5f, ["RewardStar.m_coinNum"] = 3f,
         ["Bomb.m_speed"] = 10f, ["Bomb.m_damage"] = 10f, ["Bomb.m_radius"] = 3f,
         ["LovingHeartMove.m_scaleTime"] = 0.5f, ["LovingHeartMove.m_alpahTime"] = 0.5f,
         ["FightNum.m_waitTime"] = 0.2f, ["FightNum.m_moveSpeed"] = 1f, ["FightNum.m_fadeSpeed"] = 1f,
         ["FightNum.m_moveTime"] = 1f, ["FightNum.m_hideTime"] = 1f, ["FightHeadShotNum.m_timeToScale"] = 0.3f,
         ["FightUIManager.m_headShotAllAddSpeed"] = 10f, ["FightUIManager.m_continuouslyHeadShotNumAllAddSpeed"] = 10f,
         ["FightUIManager.m_leftHealthNumAddSpeed"] = 100f, ["FightUIManager.m_missionTimeAddSpeed"] = 30f,
-        ["Missile.m_missileSpeed"] = 20f, ["Missile.m_radius"] = 3f,
+        ["Missile.m_missileSpeed"] = 6f, ["Missile.m_radius"] = 3f,   // speed: steps short enough to come within 0.5 of the target
         ["GunDataS.m_shootType"] = ShootTypeS.continuously, ["GunDataS.m_timeBetweenTwoBullets"] = 0.1f,   // the unlimited-fire gun
+        // the other enemy kinds
+        ["BareHeadedMove.m_distanceBetweenPlayer"] = 3f, ["BareHeadedHealth.m_timeHealthHide"] = 2f,
+        ["DoubleGunMove.m_moveSpeed"] = 3f, ["DoubleGunHealth.m_timeHealthHide"] = 2f, ["DoubleGunShoot.m_timeBetweenTwoBullets"] = 0.5f,
+        ["EnemyShellMove.m_moveSpeed"] = 3f, ["BossEmitterMove.m_moveSpeed"] = 3f, ["BossEmitterHealth.m_startHealth"] = 3000f,
+        ["BossEmitterMove.m_gunPos"] = new[] { new Vector3(-2f, 2f, 0f), new Vector3(2f, 2f, 0f) },
+        ["EmitterGun.m_damp"] = 5f, ["EmitterBall.m_damp"] = 5f, ["BulletHide.m_time"] = 5f,
+    };
+
+    // Animation clip events: (class of a component on the animated object, state value) -> the method
+    // that the state's clip calls and its time into the clip (the stand-in Animator sends them).
+    static readonly Dictionary<(Type, int), (string, float)> ClipEvents = new Dictionary<(Type, int), (string, float)>
+    {
+        [(typeof(EnemyMove), 2)] = ("Shoot", 0.5f), [(typeof(EnemyMove), 20)] = ("Shoot", 0.5f),   // lvBing, Swat, HongTouJin
+        [(typeof(EnemyMove), 11)] = ("StartRagdoll", 1f), [(typeof(EnemyMove), 12)] = ("StartRagdoll", 1f), [(typeof(EnemyMove), 13)] = ("StartRagdoll", 1f),
+        [(typeof(BareHeadedMove), 3)] = ("WaveSword", 0.5f), [(typeof(EnemyShellMove), 1)] = ("ShowGunFire", 0.3f),
+        [(typeof(BossIronMove), 1)] = ("Shoot", 1f), [(typeof(BossIronMove), 2)] = ("LaunchMissile", 0.3f),
+        [(typeof(RobotMove), 0)] = ("Shoot", 1f),           // the robot's stand: its gun (BossIronShoot on its prefab)
+        [(typeof(EmitterGun), 9)] = ("ShowGunFire", 0.5f),  // the emitter's guns (EnemyShellShoot on their prefab)
     };
 
     // Prefab fields (GameObjects the code Instantiates whose copies must carry components or a tag from
@@ -91,7 +109,9 @@ public static class Scenes
         ["SceneManager.m_enemy"] = i => Head(Prefab("Enemy" + (EnemyType)i, Enemies[i].tag, Enemies[i].parts)),
         ["SceneManager.m_hostage"] = i => Prefab("Hostage", "Hostage", typeof(Animator), typeof(Collider), typeof(HostageMove), typeof(HostageHealth)),
         ["EnemyMove.m_bombPrefab"] = i => Prefab("Bomb", "EnemyBomb", typeof(Collider), typeof(Bomb)),
-        ["BossIronShoot.m_missile"] = i => Hit(Prefab("EnemyMissile", "EnemyMissile", typeof(Missile))),  // shot through its child
+        ["BossIronShoot.m_missile"] = i => EnemySide(Hit(Prefab("EnemyMissile", "EnemyMissile", typeof(Missile)))),  // shot through its child
+        ["BossEmitterMove.m_gun"] = i => Prefab("EmitterGun", "Untagged", typeof(Animator), typeof(EmitterGun), typeof(EnemyShellShoot)),
+        ["BossEmitterMove.m_energyBall"] = i => Prefab("EnergyBall", "Untagged", typeof(EmitterBall), typeof(BulletHide)),   // hidden after its time
         ["PlayerShoot.m_missile"] = i => Prefab("Missile", "Untagged", typeof(Missile)),
     };
 
@@ -106,9 +126,20 @@ public static class Scenes
         Enemy("Enemy", typeof(EnemyMove), typeof(EnemyHealth), typeof(EnemyShoot)),                       // Swat_4
         Enemy("EnemyRoit", typeof(EnemyShellMove), typeof(EnemyShellHealth), typeof(EnemyShellShoot)),    // RoitPolice_5
         Enemy("Enemy", typeof(EnemyMove), typeof(EnemyHealth), typeof(EnemyShoot)),                       // HongTouJin_6
-        Enemy("EnemyRobot", typeof(RobotMove), typeof(RobotHealth)),                                      // Robot_7
+        Enemy("EnemyRobot", typeof(RobotMove), typeof(RobotHealth), typeof(BossIronShoot)),               // Robot_7
         Enemy("EnemyBossIron", typeof(BossIronMove), typeof(BossIronHealth), typeof(BossIronShoot)),      // BossIron_8
     };
+
+    // The stage's enemies by level, at Mission1/Enemy1, Enemy2, Mission2/Enemy1, ... (soldiers past the
+    // list and on the other levels). On the boss levels each mission's Enemy1 is the target.
+    static readonly Dictionary<int, EnemyType[]> LevelEnemies = new Dictionary<int, EnemyType[]>
+    {
+        [4] = new[] { EnemyType.Swat_4, EnemyType.HongTouJin_6, EnemyType.guangTou_1, EnemyType.RoitPolice_5, EnemyType.DoubleGun_3, EnemyType.BossEmitter_2 },
+        [5] = new[] { EnemyType.Robot_7 },
+        [6] = new[] { EnemyType.BossIron_8 },
+    };
+    static readonly HashSet<int> BossLevels = new HashSet<int> { 5, 6 };
+    const int EndlessLevel = 7;   // waves at Mission1 of the kinds SceneManager draws
 
     static (string, Type[]) Enemy(string tag, params Type[] scripts)
     {
@@ -192,9 +223,13 @@ public static class Scenes
 
     static void Fight()
     {
-        Stage();
+        int level = PlayerState.self._curLevelId;
+        Stage(level);
+        Animator.clipEvents = ClipEvents;
         Make("GameController", "GameController", typeof(AnimatorHashID));
-        Make("SceneManager", null, typeof(SceneManager));
+        var manager = Make("SceneManager", null, typeof(SceneManager)).GetComponent<SceneManager>();
+        manager.m_isBossScene = BossLevels.Contains(level);
+        manager.m_isUnlimitedScene = level == EndlessLevel;
         // The player is the main camera: SceneManager and PlayerMove move it, enemies aim at it.
         Make("Main Camera", "MainCamera", typeof(Camera), typeof(AudioSource), typeof(PlayerHealth), typeof(PlayerShoot), typeof(PlayerMove));
         Make("ChangeMagazineManager", null, typeof(ChangeMagazineManager));
@@ -202,7 +237,7 @@ public static class Scenes
         Make("DialogManager", null, typeof(DialogManager));
         Make("EnemyIntroduce", null, typeof(Camera), typeof(EnemyIntroduce));
         Make("DisplayShotManager", null, typeof(DisplayShotManager));
-        Make("ActionManager", null, typeof(ActionManager));
+        Make("ActionManager", null, typeof(ActionManager)).GetComponent<ActionManager>().m_firstObjectInfo = Actors();
         GameObject canvas = Make("FightCanvas", null, typeof(Canvas));
         Make("Camera", null, typeof(Camera)).transform.SetParent(canvas.transform, false);
         var ui = canvas.AddComponent<FightUIManager>();
@@ -216,8 +251,9 @@ public static class Scenes
     // The placeholder stage: Scene/Mission1..3, each with PlayerPosition/p1, p2 and the spawn points
     // Enemy1, Enemy2 (each with its path points p1, p2 and stroll point x1). Plain objects, not
     // placeholders: the code walks p1, p2, ... until one is missing.
-    static void Stage()
+    static void Stage(int level)
     {
+        EnemyType[] types = LevelEnemies.TryGetValue(level, out EnemyType[] listed) ? listed : new EnemyType[0];
         var scene = new GameObject("Scene");
         for (int m = 1; m <= Missions; m++)
         {
@@ -234,16 +270,19 @@ public static class Scenes
                 Point(Node("p2", spawn, spawn.transform.position + new Vector3(0f, 0f, -4f)));   // comes at the player
                 Point(Node("x1", spawn, spawn.transform.position + new Vector3(0f, 0f, -8f)));
                 var info = spawn.AddComponent<EnemyStartInfo>();
-                info.m_type = EnemyType.lvBing_0;
+                int n = 2 * (m - 1) + e - 1;
+                info.m_type = n < types.Length ? types[n] : EnemyType.lvBing_0;
+                info.m_isTarget = e == 1 && BossLevels.Contains(level);
                 info.m_next = next;
                 info.m_timeToCreateNext = 1f;
                 next = spawn.transform;
             }
-            if (m == 1) TrialGunPickup(mission, new Vector3(7f, 1.5f, z + 10f));
+            if (m == 1) TrialGunPickup(mission, new Vector3(-1.5f, 4f, z + 12f));   // above the lines of fire, seen from both player points
             var missionInfo = mission.AddComponent<MissionInfo>();
             missionInfo.m_timeToSpawnEnemy = 1f;
             missionInfo.m_firstEnemy = next;
-            missionInfo.m_enemyNum = 2;
+            missionInfo.m_enemyNum = m == 1 && level != EndlessLevel ? 3 : 2;   // Mission1's trial gun counts as a kill (none shows on the endless level)
+            missionInfo.m_missionTime = 30f;   // on a boss level the player moves on after it
             if (m == 1) Pickups(mission, missionInfo, z);
         }
     }
@@ -268,6 +307,35 @@ public static class Scenes
         Point(Node("p2", hostage, new Vector3(6f, 0f, z + 14f)));
         Point(Node("x1", hostage, new Vector3(4f, 0f, z + 11f)));
         Point(Node("x2", hostage, new Vector3(8f, 0f, z + 16f)));
+    }
+
+    // The stage's actors, off the lines of fire: a soldier walks Scene/Action1's path p1, p2; 1 s after
+    // it starts (while it lives), one walks Action2's spline SplinePoint/p1..p3. Returns the first start point.
+    static Transform Actors()
+    {
+        GameObject actor = Prefab("Actor", "Untagged", typeof(Animator));
+        ActionStartPointInfo spline = Action("Action2", actor, "SplinePoint", new Vector3(14f, 0f, 24f), new Vector3(16f, 0f, 28f), new Vector3(14f, 0f, 32f));
+        spline.m_isOpenSpline = true;
+        ActionStartPointInfo path = Action("Action1", actor, null, new Vector3(12f, 0f, 20f), new Vector3(12f, 0f, 26f));
+        path.m_nextObjectInfo = spline.transform;
+        path.m_nextObjectCreateTime = 1f;
+        return path.transform;
+    }
+
+    // A start point of an actor with its points (under the child group, if one is named), walked in 1 s each.
+    static ActionStartPointInfo Action(string name, GameObject actor, string group, params Vector3[] points)
+    {
+        GameObject start = Node(name, GameObject.Find("Scene"), points[0]);
+        GameObject parent = group == null ? start : Node(group, start, points[0]);
+        for (int i = 0; i < points.Length; i++)
+        {
+            var point = Node("p" + (i + 1), parent, points[i]).AddComponent<ActionPathPointInfo>();
+            point.m_actionType = ActionType.Walk;
+            point.m_isSmoothRotate = true;
+        }
+        var info = start.AddComponent<ActionStartPointInfo>();
+        info.m_iObject = actor;
+        return info;
     }
 
     static GameObject Pickup(GameObject mission, string tag, Vector3 position, params Type[] parts)
@@ -325,6 +393,13 @@ public static class Scenes
         go.tag = tag;
         foreach (Type t in parts) go.AddComponent(t);
         return go;
+    }
+
+    // An enemy's missile: it hurts the player, not the enemies.
+    static GameObject EnemySide(GameObject missile)
+    {
+        missile.GetComponent<Missile>().m_isPlayer = false;
+        return missile;
     }
 
     // A prefab that a shot hits through a child (the code checks the hit collider's parent).

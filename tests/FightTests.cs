@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The fight (jobs 26, 27, 28, 33), entered from the menu as a player does: level page, then start.
+// The fight (jobs 26, 27, 28, 33, 34, 35), entered from the menu as a player does: level page, then start.
 public class FightTests : GameTest
 {
     readonly List<string> scenes = new List<string>();
@@ -85,6 +85,7 @@ public class FightTests : GameTest
         Assert.True(Until(() => Alive.Count == 1 && TouchPanel));
         Shots(Alive[0], 1f);   // at its head
         Assert.True(FightNumManager.instance.m_continuouslyHeadShot.activeSelf);
+        Fire(GameObject.Find("Scene/Mission1/TrialGun/Body"));   // the trial gun pickup counts as Mission1's third kill
         Assert.True(Until(() => SceneManager.instance.CurrentMissionNum == 1));
         Assert.True(Until(() => Alive.Count == 2));
         Assert.Equal(GameObject.Find("Scene/Mission2/Enemy1/p1").transform.position, Alive[0].transform.position);
@@ -120,6 +121,7 @@ public class FightTests : GameTest
     public void WinningTheLastMissionShowsTheResultsAndTheMenuAppliesTheRewards()
     {
         PastTheGuide();
+        PlayerState.self._gunIsBuy[6] = 1;   // owned: Mission1's trial gun pickup stays hidden and counts as a kill
         int gold = PlayerState.self._goldNum, exp = PlayerState.self._currentSchduleExpOfRole;
         int trainCards = PlayerState.self._trainCardNum[0];
         StartLevel(0);
@@ -181,8 +183,7 @@ public class FightTests : GameTest
         StartLevel(0);
         Assert.True(Until(() => Alive.Count == 2 && DialogOver()));
         Shots(Alive[0]);
-        // Enemy gunfire comes from animation events, which the stand-in Animator doesn't raise: the hits land here.
-        PlayerHealth.instance.TakeDamage(1000f);
+        PlayerHealth.instance.TakeDamage(1000f);   // enemy fire would take a while: the fatal hit lands here
         Assert.Equal(0f, Time.timeScale);   // the revive offer
         Assert.True(Until(() => PlayerState.self._isVectory == 0, 400));   // its 9 s countdown ran out
         Assert.True(FightUIManager.instance.m_losePanel.activeSelf && !FightUIManager.instance.m_winPanel.activeSelf);
@@ -194,6 +195,67 @@ public class FightTests : GameTest
         Assert.True(UIManager.self._rolePage.activeSelf);
         Assert.Equal(-1, PlayerState.self._toBagOrROlePage);
         Assert.Equal(1f, Time.timeScale);
+    }
+
+    // A save whose role is trained far up: a pistol shot does about 1000.
+    static void StrongRole() { PlayerState.self._roleCurrentGrade[0] = 1000; }
+
+    // Shots at an enemy of any kind until it is no longer on the fight's list or its health says dead.
+    static bool Kill(GameObject enemy)
+    {
+        Behaviour health = enemy.GetComponents<Behaviour>().First(c => c.GetType().Name.EndsWith("Health"));
+        while (SceneManager.instance.EnemyList.Contains(enemy) && !(bool)health.GetType().GetProperty("IsDead").GetValue(health)) Fire(enemy);
+        return false;
+    }
+
+    [Fact]
+    public void EnemyFireLowersThePlayersHealth()
+    {
+        PastTheGuide();
+        StartLevel(0);
+        Assert.True(Until(() => PlayerHealth.instance.GetHealthPercent() < 1f));
+        Assert.DoesNotContain("被手雷击中", PlayerLoop.log);   // shot, not hit by a grenade
+    }
+
+    [Fact]
+    public void ABossLevelIsWonByKillingItsTarget()
+    {
+        PastTheGuide();
+        StrongRole();
+        StartLevel(6);
+        Assert.True(Until(() => SceneManager.instance.EnemyList.Count == 2 && DialogOver()));
+        GameObject boss = SceneManager.instance.EnemyList[0], soldier = SceneManager.instance.EnemyList[1];
+        Assert.True(boss.CompareTag("EnemyBossIron") && FightUIManager.instance.m_bossTimeText.gameObject.activeSelf);
+        Kill(boss);
+        Assert.True(Until(() => PlayerState.self._isVectory == 1));
+        Assert.False(soldier.GetComponent<EnemyHealth>().IsDead);
+        Assert.Equal("", Exceptions());
+    }
+
+    [Fact]
+    public void AnEndlessLevelEndsAfterItsWaves()
+    {
+        PastTheGuide();
+        StrongRole();
+        StartLevel(7);
+        var fought = new HashSet<GameObject>();
+        Assert.True(Until(() => PlayerState.self._isVectory == 1 || (TouchPanel && SceneManager.instance.EnemyList.Count > 0
+            && fought.Add(SceneManager.instance.EnemyList[0]) && Kill(SceneManager.instance.EnemyList[0]))));
+        Assert.Equal(2 * 5, fought.Count);   // 2 a wave, 5 waves
+        Assert.Equal(0, SceneManager.instance.CurrentMissionNum);
+        Assert.Equal("", Exceptions());
+    }
+
+    [Fact]
+    public void TheStageActorsWalkAPathThenASpline()
+    {
+        StartLevel(0);
+        Func<string, bool> reached = point => PlayerLoop.AllObjects().Any(g => g.name == "Actor(Clone)"
+            && Vector3.Distance(g.transform.position, GameObject.Find("Scene/" + point).transform.position) < 0.01f);
+        Assert.True(Until(() => reached("Action1/p1")));
+        Assert.True(Until(() => reached("Action1/p2")));
+        Assert.True(Until(() => reached("Action2/SplinePoint/p3")));
+        Assert.Equal("", Exceptions());
     }
 
     [Fact]
