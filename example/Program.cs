@@ -114,6 +114,11 @@ public static class Program
                 {
                     if (m.Name != name || m.IsGenericMethodDefinition) continue;
                     if (!Tappable(m)) { refused = true; continue; }
+                    if (Scenes.Buttons.TryGetValue(name + " " + argument, out GameObject button) && button && !button.activeSelf)
+                    {
+                        Console.WriteLine("refused: the button that sends " + name + " " + argument + " is hidden");
+                        return false;
+                    }
                     named = true;
                     ParameterInfo[] ps = m.GetParameters();
                     object[] args = null;

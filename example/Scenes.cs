@@ -149,6 +149,8 @@ public static class Scenes
     }
 
     static readonly Dictionary<string, GameObject> prefabCache = new Dictionary<string, GameObject>();
+    // Buttons that the code hides when they are done with, by the tap they send ("BuyGun 1": bag tile 1's Buy).
+    public static readonly Dictionary<string, GameObject> Buttons = new Dictionary<string, GameObject>();
 
     // PlayerLoop.sceneLoader: build index 0 = menu, "LoadingScene", index n + 1 = fight of level n.
     public static void Build(int index, string name)
@@ -207,6 +209,7 @@ public static class Scenes
         // Each bag gun tile as the scene holds it: Buy shown, the equip buttons hidden, outside the owned grid.
         foreach (GameObject tile in ui._bagInterfaceGunObjs)
         {
+            Buttons["BuyGun " + Array.IndexOf(ui._bagInterfaceGunObjs, tile)] = tile.GetComponent<GunInfo>().BuyBtn;
             tile.GetComponent<GunInfo>().EquipmentBtn.SetActive(false);
             tile.GetComponent<GunInfo>().EquipedBtn.SetActive(false);
         }

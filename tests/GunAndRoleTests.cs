@@ -54,6 +54,9 @@ public class GunAndRoleTests : GameTest
         }
         Assert.True(Info(U._bagInterfaceGunObjs[2]).BuyBtn.activeSelf);   // not bought
         Assert.NotEqual(U._haveBuiedGunGrid.transform, U._haveBuiedGunObjs[2].transform.parent);
+        S._goldNum = 900;   // no shown button buys gun 1 again
+        Assert.False(Program.Command("Canvas BuyGun 1"));
+        Assert.Equal(900, S._goldNum);
     }
 
     [Fact]
