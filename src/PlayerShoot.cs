@@ -271,6 +271,10 @@ public class PlayerShoot : MonoBehaviour
 
         m_timerShoot += Time.deltaTime;
 
+        if (m_isAutoShoot) {
+            AutoShoot();
+        }
+
         if (m_isPressShoot) {
             Shoot();
         }
@@ -1764,8 +1768,55 @@ public class PlayerShoot : MonoBehaviour
                     break;
                 }
             }
+        } else {
+            StopAttack();
         }
 
+    }
+
+    /// <summary>
+    /// 自动开火：按住视野内存活的敌人所在的点开火，没有目标时停火
+    /// </summary>
+    void AutoShoot()
+    {
+        if (!IsAutoShootTarget(m_autoShootTarget)) {
+            m_autoShootTarget = SceneManager.instance.EnemyList.Find(IsAutoShootTarget);
+        }
+        if (m_autoShootTarget == null) {
+            StopAttack();
+            return;
+        }
+        Vector3 screenPos = m_mainCamera.WorldToScreenPoint(m_autoShootTarget.transform.position);
+        m_viewPort = new Vector3(screenPos.x / Screen.width, screenPos.y / Screen.height, 0);
+        m_isPressShoot = true;
+    }
+
+    //敌人存活且在相机视野内
+    bool IsAutoShootTarget(GameObject enemy)
+    {
+        if (enemy == null || !enemy.activeInHierarchy) {
+            return false;
+        }
+        Vector3 screenPos = m_mainCamera.WorldToScreenPoint(enemy.transform.position);
+        if (screenPos.z <= 0 || screenPos.x < 0 || screenPos.x > Screen.width || screenPos.y < 0 || screenPos.y > Screen.height) {
+            return false;
+        }
+        if (enemy.CompareTag("Enemy")) {
+            return !enemy.GetComponent<EnemyHealth>().IsDead;
+        } else if (enemy.CompareTag("EnemyBareHead")) {
+            return !enemy.GetComponent<BareHeadedHealth>().IsDead;
+        } else if (enemy.CompareTag("EnemyBossEmitter")) {
+            return !enemy.GetComponent<BossEmitterHealth>().IsDead;
+        } else if (enemy.CompareTag("EnemyDoubleGun")) {
+            return !enemy.GetComponent<DoubleGunHealth>().IsDead;
+        } else if (enemy.CompareTag("EnemyRoit")) {
+            return !enemy.GetComponent<EnemyShellHealth>().IsDead;
+        } else if (enemy.CompareTag("EnemyRobot")) {
+            return !enemy.GetComponent<RobotHealth>().IsDead;
+        } else if (enemy.CompareTag("EnemyBossIron")) {
+            return !enemy.GetComponent<BossIronHealth>().IsDead;
+        }
+        return false;
     }
 
     /// <summary>

@@ -259,26 +259,35 @@ public class FightTests : GameTest
     }
 
     [Fact]
-    public void AutoFireTakesTheHighestPriorityGunAndTurnsTouchFireOff()
+    public void AutoFireTakesTheHighestPriorityGunAndShootsTheEnemiesInView()
     {
         PastTheGuide();
         PlayerState.self._gunIsBuy[1] = 1;            // a save with the rifle (priority 2) beside the pistol (1)
         PlayerState.self._weaponGrovee2[1].gunId = 1;
         StartLevel(0);
-        Assert.True(Until(DialogOver));
+        Assert.True(Until(() => Alive.Count == 2 && DialogOver()));
         FightUIManager ui = FightUIManager.instance;
         Assert.Equal(1, ui.GunOrder[0]);   // a fight past the guide starts on the rifle
 
         Tap("FightCanvas SetAutoFire");
         Assert.True(PlayerShoot.instance.IsAutoShoot);
         Assert.Equal(1, ui.GunOrder[0]);
-        Tap("FightCanvas/m_touchPanel OnPointerDown 640,360");
-        Assert.False(PlayerShoot.instance.m_isPressShoot);
-
+        Assert.True(Until(() => Alive.Count == 1), "one shot down with no touch");
         Tap("FightCanvas SetAutoFire");
         Assert.False(PlayerShoot.instance.IsAutoShoot);
+        Tap("frames 30");
+        Assert.False(PlayerShoot.instance.m_isPressShoot);   // off: it holds no fire
         Tap("FightCanvas/m_touchPanel OnPointerDown 640,360");
         Assert.True(PlayerShoot.instance.m_isPressShoot);
+        Tap("FightCanvas/m_touchPanel OnPointerUp 640,360");
+
+        Tap("FightCanvas SetAutoFire");
+        Assert.True(Until(() => Alive.Count == 0), "the other shot down");
+        Tap("frames 5");
+        Assert.False(PlayerShoot.instance.m_isPressShoot);   // none left in view: it stops
+        Tap("FightCanvas/m_touchPanel OnPointerDown 640,360");
+        Assert.False(PlayerShoot.instance.m_isPressShoot);   // touch fire stays off meanwhile
+        Tap("FightCanvas SetAutoFire");
         Tap("FightCanvas SelectGun 1");
         Assert.Equal(0, ui.GunOrder[0]);
         Assert.Equal("", Exceptions());
