@@ -27,8 +27,8 @@ public static class Program
     // Components that no button sends to: the billing answer comes from the billing stand-in alone, and
     // PlayerState and the player's own components are reached by the game's code only.
     static readonly Type[] NoTaps = { typeof(Payment), typeof(PlayerState), typeof(PlayerHealth), typeof(PlayerShoot), typeof(PlayerMove) };
-    // Public methods that the code calls and no button names: they grant what a purchase grants.
-    static readonly string[] NotButtons = { "UIManager.ShowVipThings", "UIManager.SetGoldsAdd", "UIManager.SetDiamondAdd" };
+    // Public methods that the code calls and no button names: they grant what a purchase or a win grants.
+    static readonly string[] NotButtons = { "UIManager.ShowVipThings", "UIManager.SetGoldsAdd", "UIManager.SetDiamondAdd", "FightUIManager.CaculateAccountData" };
 
     public static int Main(string[] args)
     {
@@ -114,9 +114,9 @@ public static class Program
                 {
                     if (m.Name != name || m.IsGenericMethodDefinition) continue;
                     if (!Tappable(m)) { refused = true; continue; }
-                    if (Scenes.Buttons.TryGetValue(name + " " + argument, out GameObject button) && button && !button.activeSelf)
+                    if ((Scenes.Buttons.TryGetValue(name + " " + argument, out GameObject button) || Scenes.Buttons.TryGetValue(name, out button)) && button && !button.activeSelf)
                     {
-                        Console.WriteLine("refused: the button that sends " + name + " " + argument + " is hidden");
+                        Console.WriteLine("refused: the button that sends " + (name + " " + argument).Trim() + " is hidden");
                         return false;
                     }
                     named = true;

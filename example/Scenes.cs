@@ -149,7 +149,8 @@ public static class Scenes
     }
 
     static readonly Dictionary<string, GameObject> prefabCache = new Dictionary<string, GameObject>();
-    // Buttons that the code hides when they are done with, by the tap they send ("BuyGun 1": bag tile 1's Buy).
+    // Buttons (or the panels that hold them) that the code shows and hides, by the tap they send ("BuyGun 1":
+    // bag tile 1's Buy); a tap that takes the touch point, or no argument, by its method name alone.
     public static readonly Dictionary<string, GameObject> Buttons = new Dictionary<string, GameObject>();
 
     // PlayerLoop.sceneLoader: build index 0 = menu, "LoadingScene", index n + 1 = fight of level n.
@@ -175,7 +176,7 @@ public static class Scenes
         Make("LevelDataManager", null, typeof(LevelDataManager));
         Make("AudioControl", null, typeof(AudioControl));
         Make("InfomationShow", null, typeof(InfomationShow));
-        Make("AchievementController", null, typeof(AchievementController));
+        var achievements = Make("AchievementController", null, typeof(AchievementController)).GetComponent<AchievementController>();
         Make("TimeAboutScript", null, typeof(TimeAboutScript));
         Make("SlideChapter", null, typeof(SlideChapter));
         Make("RotatePlayer", null, typeof(RotatePlayer));
@@ -213,6 +214,13 @@ public static class Scenes
             tile.GetComponent<GunInfo>().EquipmentBtn.SetActive(false);
             tile.GetComponent<GunInfo>().EquipedBtn.SetActive(false);
         }
+        Buttons["EquipmentRole"] = ui._rolePage.GetComponent<RoleInfo>()._roleEquipmentBtn;
+        // Each achievement's reward button, hidden until the code shows it (reached).
+        for (int i = 0; i < achievements._achievementObjs.Length; i++)
+        {
+            Buttons["GetReward " + i] = achievements._achievementObjs[i].GetComponent<AchievementInfo>()._getRewardBtn;
+            Buttons["GetReward " + i].SetActive(false);
+        }
         // Payment.Awake saves PlayerState's data, so it comes after PlayerState has started; the SDK calls
         // back to the object named "JavaInterface".
         if (!Payment.self) AfterStarts(() => Make("JavaInterface", null, typeof(Payment)));
@@ -246,8 +254,11 @@ public static class Scenes
         var ui = canvas.AddComponent<FightUIManager>();
         // Panels that the scene holds hidden until the code opens them.
         foreach (GameObject panel in new[] { ui._buyGoldPage, ui.m_vipPanel, ui.m_revivePanel, ui.m_skillPanelBuy, ui.m_manSkillBuy, ui.m_femaleSkillBuy, ui.m_buyFlashBombSkill, ui.m_trialGunSellPanel,
-                                             ui.m_pausePanel, ui.m_accountPanel, ui.m_winPanel, ui.m_losePanel })
+                                             ui.m_pausePanel, ui.m_accountPanel, ui.m_winPanel, ui.m_losePanel, ui.m_guideChangeMagazine, ui.m_guideChangeGun })
             panel.SetActive(false);
+        foreach (string touch in new[] { "Shoot", "DragShoot", "StopShoot" }) Buttons[touch] = ui.m_touchPanel;
+        Buttons["OnClickReviveImmediately"] = ui.m_revivePanel;
+        Buttons["OnClickBuyTrialGun"] = ui.m_trialGunSellPanel;
         Make("EventSystem", null, typeof(EventSystem));
     }
 

@@ -241,20 +241,27 @@ public class FightSkillTests : GameTest
     [Fact]
     public void ShootingTheTrialGunPickupLendsItsGun()
     {
-        EnterFight(3, 0);
-        GameObject pickup = GameObject.Find("Scene/Mission1/TrialGun/Body");
-        Tap("FightCanvas Shoot " + At(pickup));
-        Tap("FightCanvas StopShoot " + At(pickup));
-        Tap("frames 45");
-        Assert.True(PlayerShoot.instance.IsTrialGun);
-        Assert.Equal(6, PlayerShoot.instance.TrialGunData.m_gunID);
-        Assert.True(Ui.m_tuMo.activeSelf);
+        try
+        {
+            Tap(FightBanner);
+            EnterFight(3, 0);
+            GameObject pickup = GameObject.Find("Scene/Mission1/TrialGun/Body");
+            Tap("FightCanvas Shoot " + At(pickup));
+            Tap("FightCanvas StopShoot " + At(pickup));
+            Tap("frames 45");
+            Assert.True(PlayerShoot.instance.IsTrialGun);
+            Assert.Equal(6, PlayerShoot.instance.TrialGunData.m_gunID);
+            Assert.True(Ui.m_tuMo.activeSelf);
 
-        int charges = PlayerLoop.log.FindAll(l => l.Contains("setChargeId")).Count;
-        Tap("FightCanvas OnClickBuyTrialGun");
-        Assert.Equal(0, SavedAfterReload(() => PlayerState.self._gunIsBuy[6]));
-        Assert.Equal(charges, PlayerLoop.log.FindAll(l => l.Contains("setChargeId")).Count);
-        Assert.Equal("", Exceptions());
+            for (int i = 0; i < 600 && !Ui.m_trialGunSellPanel.activeSelf; i++) Tap("frames 1");   // the trial is over: the offer
+            Assert.True(Ui.m_shotGunTrialPanel.activeSelf);
+            int charges = PlayerLoop.log.FindAll(l => l.Contains("setChargeId")).Count;
+            Tap("FightCanvas OnClickBuyTrialGun");
+            Assert.Equal(0, SavedAfterReload(() => PlayerState.self._gunIsBuy[6]));
+            Assert.Equal(charges, PlayerLoop.log.FindAll(l => l.Contains("setChargeId")).Count);
+            Assert.Equal("", Exceptions());
+        }
+        finally { AldeniaManager.fightbananer = false; }
     }
 
     [Fact]
