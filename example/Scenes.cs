@@ -215,6 +215,7 @@ public static class Scenes
             tile.GetComponent<GunInfo>().EquipedBtn.SetActive(false);
         }
         Buttons["EquipmentRole"] = ui._rolePage.GetComponent<RoleInfo>()._roleEquipmentBtn;
+        Buttons["EquipmentRole"].SetActive(false);
         // Each achievement's reward button, hidden until the code shows it (reached).
         for (int i = 0; i < achievements._achievementObjs.Length; i++)
         {
