@@ -187,6 +187,7 @@ public class AldeniaManager : MonoBehaviour
 			PlayerState.self.CurDataSave ();
 			break;
 		default:
+			s = string.Empty;
 			break;
 		}
 		return s;

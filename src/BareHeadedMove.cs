@@ -102,6 +102,7 @@ public class BareHeadedMove : MonoBehaviour {
 						float dis = Vector3.Distance(transform.position, new Vector3(m_player.transform.position.x,transform.position.y,m_player.transform.position.z));
 						if (dis > m_distanceBetweenPlayer)
 						{
+							m_isAct = false;
 							m_anim.SetInteger(m_hash.m_state, 2);//Run
 							transform.LookAt(new Vector3(m_player.transform.position.x,transform.position.y,m_player.transform.position.z));
 							transform.Translate(Vector3.forward * Time.deltaTime * m_moveSpeed);

@@ -64,6 +64,7 @@ public class Bomb : MonoBehaviour {
 	{
 		// Resetting the flag lets a bomb that has stopped be thrown again.
 		m_isMove = true;
+		m_distance = Vector3.Distance(transform.position, m_endPos);
 		StartCoroutine (BombMove());
 	}
 

@@ -44,7 +44,8 @@ public class BossIronShoot : MonoBehaviour {
 		int length = m_gunFire.Length;
 		for(int i=0; i<length; i++)
 			m_gunFire[i].SetActive(true);
-		PlayerHealth.instance.TakeDamage(m_damage);
+		if(Random.value <= m_hitPlyerRate)
+			PlayerHealth.instance.TakeDamage(m_damage);
 	}
 	
 	//发射导弹

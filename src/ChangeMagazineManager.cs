@@ -314,7 +314,7 @@ public class ChangeMagazineManager : MonoBehaviour {
 							}
 						}
 					} else {
-						FightUIManager.instance.SetInChangeMagazine (false);
+						FightUIManager.instance.SetInChangeMagazine (PlayerShoot.instance.m_isInChangeMagazine [FightUIManager.instance.GunOrder [0]]);
 						if (m_gunData [i].m_gunType == GunType.Pistol) {
 							if (m_pistolChangeTran [0].gameObject.layer != m_defaultLayer) {
 								foreach (Transform item in m_pistolChangeTran) {
@@ -343,8 +343,9 @@ public class ChangeMagazineManager : MonoBehaviour {
 					}
 				} else {
 					// This branch runs every frame for each slot that is not reloading, so it
-					// walks the rig hierarchy and resets the animator to -1 each time.
-					FightUIManager.instance.SetInChangeMagazine (false);
+					// walks the rig hierarchy and resets the animator to -1 each time. The reload
+					// sign follows the gun in front.
+					FightUIManager.instance.SetInChangeMagazine (PlayerShoot.instance.m_isInChangeMagazine [FightUIManager.instance.GunOrder [0]]);
 					if (m_gunData [i].m_gunType == GunType.Pistol) {
 						foreach (Transform item in m_pistolChangeTran) {
 							item.gameObject.layer = m_defaultLayer;	

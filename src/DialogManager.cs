@@ -73,10 +73,10 @@ public class DialogManager : MonoBehaviour {
 			// throws instead of logging.
 			string allText = m_dialogDic [dialogNum] [textNum];
 			if (allText.Contains(":")) {
-				int index = allText.IndexOf (":");
+				int index = allText.IndexOf (":") + 1;
 				text = allText.Substring (index, allText.Length - index);
 			} else if(allText.Contains("：")) {
-				int index = allText.IndexOf ("：");
+				int index = allText.IndexOf ("：") + 1;
 				text = allText.Substring (index, allText.Length - index);
 			} else {
 				// A line with no colon is treated as text only, with no speaker.

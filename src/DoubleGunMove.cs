@@ -171,6 +171,7 @@ public class DoubleGunMove : MonoBehaviour
 					if (m_timerMove >= m_moveTime)
 					{
 						m_timerMove = 0;
+						m_timerAction = 0;
 						m_isMove = false;
 
 						//在出发到终点后，判断其是否执行自杀攻击
@@ -338,12 +339,12 @@ public class DoubleGunMove : MonoBehaviour
 						m_currentPointNum++;
 
 						// Patrol bounces between the path ends. Example: 4 points reach index 4,
-						// which turns back to 2, so the end point is not visited twice. Needs at
-						// least two points.
+						// which turns back to 2, so the end point is not visited twice. With one
+						// point it stays there.
 						if (m_currentPointNum >= m_pathPointList.Count)
 						{
 							m_isPatrolReverse = true;
-							m_currentPointNum = m_pathPointList.Count - 2;
+							m_currentPointNum = Mathf.Max(m_pathPointList.Count - 2, 0);
 						}
 					}
 					else

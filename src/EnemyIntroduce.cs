@@ -104,7 +104,7 @@ public class EnemyIntroduce : MonoBehaviour {
         {
             // The look point is offset left and up from the enemy; the camera looks at it before
             // pushing the goal out along the enemy's forward axis.
-            m_endPos = m_target.transform.right * -m_offsetArr[m_currentEnemyType].x + m_target.transform.up * m_offsetArr[m_currentEnemyType].y + m_target.transform.position;
+            m_endPos = m_target.transform.right * m_offsetArr[m_currentEnemyType].x + m_target.transform.up * m_offsetArr[m_currentEnemyType].y + m_target.transform.position;
             transform.LookAt(m_endPos);
             m_endPos += m_target.transform.forward * m_offsetArr[m_currentEnemyType].z;
             // Lerp with the frame delta as t closes a fixed fraction of the gap each frame, so the

@@ -244,7 +244,7 @@ public class EnemyMove : MonoBehaviour {
                                 if (m_currentPointNum >= m_pathPointList.Count)
                                 {
                                     m_isPatrolReverse = true;
-                                    m_currentPointNum = m_pathPointList.Count - 2;
+                                    m_currentPointNum = Mathf.Max(m_pathPointList.Count - 2, 0);
                                     
                                 }
                             }

@@ -300,11 +300,11 @@ public class EnemyShellMove : MonoBehaviour
                         m_timerMove = 0;
                         if (m_currentPointInfo.m_waitTime > 0)
                         {
-                            m_anim.SetInteger(m_hash.m_state, 3);
+                            StandAim();
                         }
                         else
                         {
-                            StandAim();
+                            WalkAim();
                         }
                     }
                 }
@@ -324,7 +324,7 @@ public class EnemyShellMove : MonoBehaviour
                                 m_isPatrolReverse = true;
                                 // Bounces at the ends. Example: with p1..p4 after index 3 it goes
                                 // to 2, then down to 0, then forward again.
-                                m_currentPointNum = m_pathPointList.Count - 2;
+                                m_currentPointNum = Mathf.Max(m_pathPointList.Count - 2, 0);
                             }
                         }
                         else

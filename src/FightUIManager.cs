@@ -1325,7 +1325,7 @@ public class FightUIManager : MonoBehaviour
 
         for (int i = 0; i < unlimitedFireData.m_magazineSize; i++)
         {
-            if (i > m_maxShowBulletNum) break;
+            if (i >= m_maxShowBulletNum) break;
             GameObject tempBulletObject = Instantiate(m_gatlinBullet) as GameObject;
             tempBulletObject.transform.parent = m_gatlinBullet.transform.parent;
             tempBulletObject.SetActive(true);

@@ -26,7 +26,7 @@ public class GunDataManager : MonoBehaviour {
 	{
 		XmlSerializer xs = new XmlSerializer(typeof(GunConfig[]));
 		TextAsset tx = (TextAsset)Resources.Load("GunConfig") as TextAsset;  
-		byte[] data = Encoding.ASCII.GetBytes(tx.text);
+		byte[] data = Encoding.UTF8.GetBytes(tx.text);
 		MemoryStream uf = new MemoryStream(data);  
 		gunconfig = (GunConfig[])xs.Deserialize(uf);
 		uf.Close();  

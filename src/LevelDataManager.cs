@@ -26,7 +26,7 @@ public class LevelDataManager : MonoBehaviour {
 	{
 		XmlSerializer xs = new XmlSerializer(typeof(LevelConfig[]));
 		TextAsset tx = (TextAsset)Resources.Load("LevelConfig") as TextAsset;  
-		byte[] data = Encoding.ASCII.GetBytes(tx.text);
+		byte[] data = Encoding.UTF8.GetBytes(tx.text);
 		MemoryStream uf = new MemoryStream(data);  
 		levelconfig = (LevelConfig[])xs.Deserialize(uf);
 		uf.Close();  

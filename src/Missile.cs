@@ -64,6 +64,7 @@ public class Missile : MonoBehaviour
         m_damage = damage;
         m_targetFollow = target;
         m_isMove = true;
+        m_isHitPerson = false;
         m_timer = 0;
         StartCoroutine(MissileMove());
     }

@@ -418,7 +418,9 @@ public class PlayerShoot : MonoBehaviour
 
                         m_isInChangeMagazine[i] = false;
                         m_currentGunArrLeftBulletsNum[i] = bulletNumInChangeMagazine;
-                        m_gunArrAllBulletNum[i] -= bulletNumInChangeMagazine;
+                        if (i != 0) {
+                            m_gunArrAllBulletNum[i] -= bulletNumInChangeMagazine;
+                        }
 
                         FightUIManager.instance.SetBulletsNum(i, bulletNumInChangeMagazine, m_gunArrAllBulletNum[i], false);
                     }
@@ -876,13 +878,9 @@ public class PlayerShoot : MonoBehaviour
             DamageApply();
         }
 
-        if (m_isTrialGun) {
-            if (m_trialGunData.m_gunID == 10) { //机枪
-                ShowMG4FireLine();
-                FightUIManager.instance.SetTouchParticle(newPort, m_trialGunData.m_gunID);
-            }
-
-
+        if (m_isTrialGun && m_trialGunData.m_gunID == 10) { //机枪
+            ShowMG4FireLine();
+            FightUIManager.instance.SetTouchParticle(newPort, m_trialGunData.m_gunID);
         } else {
             ShowFireLine();
             FightUIManager.instance.SetTouchParticle(newPort, GunType.AssaultRifle);
@@ -1102,11 +1100,9 @@ public class PlayerShoot : MonoBehaviour
             }
 
 
-            if (m_isTrialGun) {
-                if (m_trialGunData.m_gunID == 6) {
-                    ShowYellowShotGunFireLine();
-                    FightUIManager.instance.SetTouchParticle(newPort, m_trialGunData.m_gunID);
-                }
+            if (m_isTrialGun && m_trialGunData.m_gunID == 6) {
+                ShowYellowShotGunFireLine();
+                FightUIManager.instance.SetTouchParticle(newPort, m_trialGunData.m_gunID);
             } else {
                 ShowShotGunFireLine();
                 FightUIManager.instance.SetShotGunTouchParticle(newPort);
@@ -1117,7 +1113,7 @@ public class PlayerShoot : MonoBehaviour
         m_shotGunFire.SetActive(true);
 
 
-        m_shotSound[0].Play();
+        m_shotSound[5].Play();
 
         StopAttack();
 

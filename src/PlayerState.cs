@@ -472,7 +472,9 @@ public class PlayerState : MonoBehaviour {
         else {
             // Read order and types must mirror CurDataSave field for field. The four float arrays
             // are read with ReadSingle and everything else with ReadInt32, each taking four bytes.
-            // Array lengths come from the current field sizes, not from the file.
+            // Array lengths come from the current field sizes, not from the file. A shorter file
+            // (an earlier layout) fills the fields it holds; the rest keep their values.
+            try {
             _goldNum = bw.ReadInt32();
             _diamondNum = bw.ReadInt32();
             for (int i = 0; i < _achievementState.Length; i++) {
@@ -625,6 +627,8 @@ public class PlayerState : MonoBehaviour {
 
             for (int i = 0; i < _giftsIsHaveBuy.Length; i++) {
                 _giftsIsHaveBuy[i] = bw.ReadInt32();
+            }
+            } catch (EndOfStreamException) {
             }
             bw.Close();
         }

@@ -102,9 +102,7 @@ public class RoleDataManager : MonoBehaviour {
 		// The file name is given without extension and must sit under a Resources folder; if it is
 		// missing, tx is null and the next line throws.
 		TextAsset tx = (TextAsset)Resources.Load("RoleConfig") as TextAsset;  
-		// ASCII turns any non-ASCII character in the file, such as a hero name, into '?' before
-		// parsing.
-		byte[] data = Encoding.ASCII.GetBytes(tx.text);
+		byte[] data = Encoding.UTF8.GetBytes(tx.text);
 		MemoryStream uf = new MemoryStream(data);  
 		roleconfig = (RoleConfig[])xs.Deserialize(uf);
 		uf.Close();  
@@ -114,7 +112,7 @@ public class RoleDataManager : MonoBehaviour {
 	{
 		XmlSerializer xs = new XmlSerializer(typeof(AchievementConfig[]));
 		TextAsset tx = (TextAsset)Resources.Load("AchievementConfig") as TextAsset;  
-		byte[] data = Encoding.ASCII.GetBytes(tx.text);
+		byte[] data = Encoding.UTF8.GetBytes(tx.text);
 		MemoryStream uf = new MemoryStream(data);  
 		achievementconfig = (AchievementConfig[])xs.Deserialize(uf);
 		uf.Close();  

@@ -739,6 +739,7 @@ public class SceneManager : MonoBehaviour
 
     IEnumerator InitNextMission()
     {
+        if (m_isGameOver) yield break;
         // Plays for every stage change, so m_audioBetweenTwoMission must not be empty.
         m_audioBetweenTwoMission[Random.Range(0, m_audioBetweenTwoMission.Length)].Play();
         if (m_isUnlimitedScene)
@@ -757,6 +758,9 @@ public class SceneManager : MonoBehaviour
         }
         else if (m_isBossScene)
         {
+            // The next stage's timer starts from 0 when the player reaches it.
+            m_isStartMissionTimer = false;
+            m_timerMission = 0f;
             yield return new WaitForSeconds(0f);
             m_currentMissionNum += 1;
             GameObject mission = GameObject.Find("Scene/Mission" + (m_currentMissionNum + 1));
@@ -905,6 +909,10 @@ public class SceneManager : MonoBehaviour
 
     public IEnumerator Account(bool state)
     {
+        // The game-over flag is set before the slow motion, so the boss stage timer, stage changes
+        // and another result stop at once.
+        if (m_isGameOver) yield break;
+        m_isGameOver = true;
         FightUIManager.instance.CaculateAccountData(state);
 
         if (state)
@@ -915,8 +923,6 @@ public class SceneManager : MonoBehaviour
             yield return new WaitForSeconds(0.8f);
             Time.timeScale = 1f;
         }
-        // The game-over flag is set after the slow motion, which also stops the boss stage timer.
-        m_isGameOver = true;
         PlayerShoot.instance.GameOver();
         
         FightUIManager.instance.Account(state);

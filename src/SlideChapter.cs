@@ -18,9 +18,8 @@ public class SlideChapter : MonoBehaviour {
 	void Update () 
 	{
 		try{
-			// Swipes count only while the level chooser is open; the try block also swallows the
-			// error raised when nothing is selected.
-			if(UIManager.self._fightChooseLevelObj.activeSelf &&  UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.tag!="SlidePage")
+			// Swipes count only while the level chooser is open, also when nothing is selected.
+			if(UIManager.self._fightChooseLevelObj.activeSelf && (UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject == null || UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.tag!="SlidePage"))
 			{
 
 				if(Input.GetMouseButtonDown(0))

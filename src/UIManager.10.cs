@@ -118,7 +118,7 @@ public partial class UIManager : MonoBehaviour
 		public void DelayControlHuoJianDanMove ()
 		{
 				_huoJianDanObj.transform.SetParent (null);
-				_huoJianDanObj.transform.Translate (-_huoJianDanObj.transform.forward * Time.deltaTime * 40);
+				_huoJianDanObj.transform.Translate (-Vector3.forward * Time.deltaTime * 40);
 		}
 
 		/// <summary>

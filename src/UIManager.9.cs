@@ -158,6 +158,7 @@ public partial class UIManager : MonoBehaviour
         StopCoroutine("DelayShowHuoJianDan");
         StopCoroutine("DelayChangeGunModel1");
         StopCoroutine("DelayChangeGunModel2");
+        StopCoroutine("DelayCanLunchHuoJianDan");
         StopCoroutine("DelayShowExitBtn");
         StopCoroutine("DelayPlayJiguangEffect");
         StopCoroutine("DelayPlayWomanAppear");

@@ -104,10 +104,10 @@ public class yunsuSpline : MonoBehaviour {
 		{
 			if (curSForSpline + curSplinePoint[index] > curS)
 			{
-				// This moves by the exact leftover distance along the next chord's direction,
-				// giving a steady pace but leaving the curve between samples.
-				curPosition = Vector3.Normalize (spline.getPoint (1.0f / splinePointCount * (index + 1)) - spline.getPoint (1.0f / splinePointCount * index)) * 
-					(curS - curSForSpline) + spline.getPoint (1.0f / splinePointCount * index);
+				// This moves by the exact leftover distance along the current chord, from sample
+				// index-1 toward sample index, giving a steady pace but leaving the curve between samples.
+				curPosition = Vector3.Normalize (spline.getPoint (1.0f / splinePointCount * index) - spline.getPoint (1.0f / splinePointCount * (index - 1))) * 
+					(curS - curSForSpline) + spline.getPoint (1.0f / splinePointCount * (index - 1));
 				break;
 			}
 			while (true)
