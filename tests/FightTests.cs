@@ -71,7 +71,7 @@ public class FightTests : GameTest
         Assert.True(Until(() => Alive.Count == 1));
         GameObject first = Alive[0];
         Assert.Equal(GameObject.Find("Scene/Mission1/Enemy1/p1").transform.position, first.transform.position);
-        Assert.True(Until(() => FightUIManager.instance.m_dialogText.text.Contains("Welcome to the squad")));
+        Assert.True(Until(() => FightUIManager.instance.m_dialogText.text == " Welcome to the squad, soldier."));   // the line after "Captain:"
         Assert.False(Program.Command("FightCanvas/m_touchPanel OnPointerDown 640,360"));
         Assert.True(Until(() => TouchPanel != null));
         Vector3 x1 = GameObject.Find("Scene/Mission1/Enemy1/x1").transform.position;   // 8 nearer the player than p1
@@ -226,10 +226,47 @@ public class FightTests : GameTest
         Assert.True(Until(() => SceneManager.instance.EnemyList.Count == 2 && DialogOver()));
         GameObject boss = SceneManager.instance.EnemyList[0], soldier = SceneManager.instance.EnemyList[1];
         Assert.True(boss.CompareTag("EnemyBossIron") && FightUIManager.instance.m_bossTimeText.gameObject.activeSelf);
+        float health = PlayerHealth.instance.GetHealthPercent();
+        boss.GetComponent<BossIronShoot>().m_hitPlyerRate = 0f;   // a boss gun set never to hit
+        boss.GetComponent<BossIronShoot>().Shoot();
+        Assert.Equal(health, PlayerHealth.instance.GetHealthPercent());
         Kill(boss);
         Assert.True(Until(() => PlayerState.self._isVectory == 1));
         Assert.False(soldier.GetComponent<EnemyHealth>().IsDead);
         Assert.Equal("", Exceptions());
+    }
+
+    [Fact]
+    public void KillingAnotherEnemyOnABossLevelMovesOnToAStageWithItsOwnTime()
+    {
+        PastTheGuide();
+        StrongRole();
+        StartLevel(6);
+        Assert.True(Until(() => SceneManager.instance.EnemyList.Count == 2 && DialogOver()));
+        Kill(SceneManager.instance.EnemyList[1]);   // the soldier, not the target
+        Assert.True(Until(() => SceneManager.instance.CurrentMissionNum == 1));
+        Tap("frames 890");   // the stage's 30 s start again on the way there
+        Assert.Equal(1, SceneManager.instance.CurrentMissionNum);
+        Assert.True(Until(() => SceneManager.instance.CurrentMissionNum == 2, 300));
+    }
+
+    [Fact]
+    public void TheReloadSignShowsWhileTheGunInFrontReloads()
+    {
+        PastTheGuide();
+        PlayerState.self._gunIsBuy[1] = 1;            // the rifle in the slot after the pistol
+        PlayerState.self._weaponGrovee2[1].gunId = 1;
+        StartLevel(0);
+        Assert.True(Until(() => Alive.Count == 2 && DialogOver()));
+        Tap("FightCanvas SelectGun 1");
+        Assert.Equal(0, FightUIManager.instance.GunOrder[0]);
+        for (int shots = 0; shots < 30 && !PlayerShoot.instance.m_isInChangeMagazine[0]; shots++)
+        {
+            Tap("FightCanvas/m_touchPanel OnPointerDown 640,700");
+            Tap("FightCanvas/m_touchPanel OnPointerUp 640,700");
+        }
+        Assert.True(PlayerShoot.instance.m_isInChangeMagazine[0] && !PlayerShoot.instance.m_isInChangeMagazine[1]);
+        Assert.True(FightUIManager.instance.m_inChangeMagazineImage.activeSelf);
     }
 
     [Fact]

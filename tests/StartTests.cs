@@ -22,6 +22,16 @@ public class StartTests : GameTest
         Program.Start(save);
         Assert.Equal(99, PlayerState.self._goldNum);
         Assert.Equal(21, PlayerState.self._diamondNum);
+
+        // A save of an earlier, shorter layout: what it holds is read, the start goes on, the next save is whole.
+        string file = save + "/CurrentPlayerData.dat";
+        long whole = new System.IO.FileInfo(file).Length;
+        using (var fs = System.IO.File.Open(file, System.IO.FileMode.Open)) fs.SetLength(whole - 8);
+        Program.Start(save);
+        Assert.Equal("", Exceptions());
+        Assert.Equal(99, PlayerState.self._goldNum);
+        Tap("Canvas HomePagePlayGame");
+        Assert.Equal(whole, new System.IO.FileInfo(file).Length);
     }
 
     [Fact]
