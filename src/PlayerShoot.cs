@@ -411,7 +411,7 @@ public class PlayerShoot : MonoBehaviour
                     // The reserve is charged only here, once, by the rounds that actually went in.
                     // The magazine was emptied into the reserve when the reload started, so rounds
                     // are never lost or counted twice. For VIP players the reserve can go
-                    // negative.
+                    // negative. Index 0, the unlimited gun, is never charged.
                     if (m_timerChangeMagazine[i] >= m_gunData[i].m_changeMagazineTime) {
 
                         m_timerChangeMagazine[i] = 0;
