@@ -312,12 +312,12 @@ public class AchievementController : MonoBehaviour {
         PlayerState.self.CurDataSave();
     }
     /// <summary>
-    /// Refreshes progress first, then marks achievement 7 once 3 guns are owned. There is no state
-    /// check, and nothing is saved here.
+    /// Refreshes progress first, then marks achievement 7 once 3 guns are owned, while it is still
+    /// open. Nothing is saved here.
     /// </summary>
     public void HavedGunNumAchievement() {
         AchievementInterfaceShowSchduleNum();
-        if (PlayerState.self._numOfHavedGun >= 3) {
+        if (PlayerState.self._achievementState[7] == 0 && PlayerState.self._numOfHavedGun >= 3) {
             PlayerState.self._achievementState[7] = 1;
             _achievementObjs[7].GetComponent<AchievementInfo>()._unAchievedBtn.SetActive(false);
             _achievementObjs[7].GetComponent<AchievementInfo>()._getRewardBtn.SetActive(true);
