@@ -230,6 +230,8 @@ public class FightTests : GameTest
         boss.GetComponent<BossIronShoot>().m_hitPlyerRate = 0f;   // a boss gun set never to hit
         boss.GetComponent<BossIronShoot>().Shoot();
         Assert.Equal(health, PlayerHealth.instance.GetHealthPercent());
+        boss.GetComponent<BossIronShoot>().LaunchMissile();
+        Assert.NotEmpty(GameObject.FindGameObjectsWithTag("EnemyMissile"));   // from the boss's pool
         Kill(boss);
         Assert.True(Until(() => PlayerState.self._isVectory == 1));
         Assert.False(soldier.GetComponent<EnemyHealth>().IsDead);
